@@ -1,0 +1,94 @@
+/*
+ * Fires an arrow toward what the camera centre points at, damages animals it strikes, then sticks
+ * to what it hit and is removed after a delay. Shoot aims, detaches and turns on physics;
+ * OnCollisionEnter applies damage and freezes the arrow; Update runs the removal timers.
+ */
+using UnityEngine;
+using System.Linq;
+
+public class Arrow : MonoBehaviour {
+    public int damage = 20;
+    public Collider coll;
+    public Rigidbody rbody;
+    public ConstantForce force;
+    public GameObject parentObject;
+    public float destroyTimer = 10f;
+    public bool hasHit;
+    public Vector3 targetPosition;
+    /// <summary>
+    /// Starts at -1 and only decreases, so it stays negative; once it drops below -100, about 99
+    /// seconds later, Update destroys the parent object.
+    /// </summary>
+    float tdestr;
+
+    void Awake() {
+        tdestr = -1;
+        coll = GetComponent<Collider>();
+        rbody = GetComponent<Rigidbody>();
+        force = GetComponent<ConstantForce>();
+        parentObject = transform.parent.gameObject;
+    }
+    void Update() {
+        tdestr -= Time.deltaTime;
+        if (hasHit) {
+            destroyTimer -= Time.deltaTime;
+            if (destroyTimer <= 0f)
+                Destroy(parentObject);
+        }
+        if (tdestr < -100) {
+            Destroy(parentObject);
+        }
+    }
+    public void Shoot() {
+        Transform center = Camera.main.transform;
+        RaycastHit[] hits = Physics.RaycastAll(center.position, center.forward, 500f);
+
+        // Takes the first hit in the array whose rigidbody is not the player's. If there is none,
+        // the arrow keeps its current facing.
+        RaycastHit hit = hits.FirstOrDefault(h =>
+                                                h.rigidbody == null ||
+                                                h.rigidbody.CompareTag("Player") == false
+                                            );
+        if (hit.collider != null) {
+            transform.parent.LookAt(hit.point);
+            Debug.DrawLine(center.position, hit.point, Color.red, 2);
+        }
+
+        transform.parent = null;
+        Destroy(parentObject);
+        // Collider, constant force and dynamic physics are switched on only at release, so the
+        // held arrow stays inert.
+        coll.enabled = true;
+        force.enabled = true;
+        rbody.isKinematic = false;
+        rbody.interpolation = RigidbodyInterpolation.Interpolate;
+    }
+
+    public void OnCollisionEnter(Collision other) {
+        if (tdestr < 0) {
+            if (other.gameObject.tag == "Animal") {
+                BotController zombie = other.gameObject.GetComponent<BotController>();
+                if (zombie != null) {
+                    // The upper bound is exclusive for integers: a damage of 20 gives 10 to 19.
+                    int realdamage = Random.Range(damage / 2, damage);
+                    zombie.GetHit(realdamage);
+                    BotController hitted = other.gameObject.GetComponent<BotController>();
+                    if (hitted != null && hitted.gameObject != null)
+                        transform.parent = hitted.gameObject.transform;
+                    else
+                        transform.parent = other.transform;
+                }
+            } else {
+                transform.parent = other.transform;
+            }
+            hasHit = true;
+            // Zero velocity and a kinematic body keep the arrow fixed in place, so it moves with
+            // its new parent.
+            coll.enabled = false;
+            force.enabled = false;
+            rbody.velocity = Vector3.zero;
+            rbody.isKinematic = true;
+        }
+
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class PartOfMap : MonoBehaviour 
+{
+	public int iPart;
+	public GameObject mapa;
+	public GameObject partmapa;
+	public AudioSource coin;
+	
+	private float t=0;
+	
+	private float vy;
+	
+	void Awake () 
+	{
+		vy = transform.position.y;
+	}
+	
+	void Update () 
+	{
+		t += Time.deltaTime;
+		transform.position = new Vector3 (transform.position.x, vy + Mathf.Sin (t * 7) * 0.15f, transform.position.z);
+		
+	}
+	
+	void OnTriggerEnter (Collider col) 
+	{
+		if(col.CompareTag("Player"))
+		{	
+			coin.Play ();
+			mapa.SetActive (true);
+			PlayerPrefs.SetInt ("Mapa" + iPart, 1);
+			partmapa.SetActive (false);
+			
+			Destroy (gameObject);
+		}
+	}
+}

@@ -1,0 +1,110 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
+
+public class PlayerController : MonoBehaviour {
+    public AudioSource getHitSound;
+    public bool isActive;
+    public int money;
+    public Text[] wtxt;
+    private WeaponController wc;
+    public PlayerData playerData;
+    private bool Water;
+    public float weight;
+    public FirstPersonController fps;
+    public bool inboat;
+
+    // Use this for initialization
+    void Start () {
+        isActive = true;
+
+        wc = GetComponent<WeaponController>();
+
+        money = PlayerPrefs.HasKey("money") == false ? 300 : PlayerPrefs.GetInt("money");
+        UpdateScore ();
+    }
+
+    public void GetHit (float damage) {
+        getHitSound.Play();
+        playerData.ChangeHealth(-damage);
+    }
+
+    public void UpdMissionGUI () {}
+    public void UpdateScore () {
+    }
+
+    IEnumerator UpdateWGUIALL () {
+        yield return new WaitForSeconds (0.25f);
+        for (int a = 0; a < 7; a++) {
+            wtxt[a].text = wc.weapons[a].bulletsInMag.ToString() + "/" + (wc.weapons[a].bulletsMag * wc.weapons[a].bulletsMagSize).ToString();
+        }
+    }
+    public void UpdateWGUI () {
+        wtxt[wc.currentWeaponId].text = wc.weapons[wc.currentWeaponId].bulletsInMag.ToString() + "/" + (wc.weapons[wc.currentWeaponId].bulletsMag * wc.weapons[wc.currentWeaponId].bulletsMagSize).ToString();
+    }
+    void Update () {
+        if (Time.frameCount % 20 == 0) {
+            UpdateMissionGUI ();
+            WaterSlowUpd ();
+        }
+    }
+
+    public void UpdateMissionGUI () {}
+
+    public void Death () {
+        isActive = false;
+        GameController.Instance.scoresToNewLife = 500 + 200 * (int) (GameController.Instance.scores / 200f);
+        GameController.Instance.textToNewLife.text = GameController.Instance.scoresToNewLife.ToString ();
+        Debug.LogWarning("YOU DIE!");
+        GameObject.Find("sndDie").GetComponent<AudioSource>().Play();
+        Analytics.Flurry.Instance.EndLogEvent ("timed-event");
+        ZaXAPISDXt6285cL4009wZxMhgQ9168bRx.Instance.pSetEventStr("Death");
+        Lose ();
+    }
+
+    public void HideGameGUI () {
+        GameObject.Find("Game").SetActive(false);
+    }
+
+    public void Win () {
+        isActive = false;
+        Debug.LogWarning("YOU WIN!");
+        GameController.Instance.ScreenLose.SetActive(true);
+        GameController.Instance.panelTotem.SetActive(vMJv7596wiEut41972783TlrMNSyujAgoU.Ads);
+        GameController.Instance.HideJOY ();
+        Time.timeScale = 0;
+    }
+
+    public void Lose () {
+        isActive = false;
+        Debug.LogWarning("YOU LOSE!");
+        GameController.Instance.ScreenLose.SetActive(true);
+        GameController.Instance.panelTotem.SetActive(vMJv7596wiEut41972783TlrMNSyujAgoU.Ads);
+        GameController.Instance.HideJOY ();
+        Time.timeScale = 0;
+    }
+
+    public void StopAll () {}
+    public void StartAll () {}
+
+
+    public void WaterSlowUpd () {
+    }
+    public void OnTriggerEnter (Collider Coll) {
+        if (Coll.gameObject.layer == LayerMask.NameToLayer ("Water")) {
+            Water = true;
+        }
+    }
+
+    public void OnTriggerExit (Collider Coll) {
+        if (Coll.gameObject.layer == LayerMask.NameToLayer ("Water")) {
+            Water = false;
+        }
+    }
+
+    public void StartGame () {
+        GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
+    }
+}

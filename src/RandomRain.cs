@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class RandomRain : MonoBehaviour
+{
+  public float timer = 60f;
+  private float t;
+
+  private Rain rain;
+
+  void Awake()
+  {
+    rain = GetComponent<Rain>();
+  }
+
+  void Update()
+  {
+    t += Time.deltaTime;
+    if (t > timer)
+    {
+      t = 0;
+      rain.on = !rain.on;
+      if(rain.on)
+      {
+       timer = UnityEngine.Random.Range(20f, 60f);
+      }
+      else
+      {
+       timer = UnityEngine.Random.Range(60f, 240f);
+      }
+    }
+  }
+}
