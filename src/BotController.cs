@@ -258,7 +258,7 @@ public class BotController : MonoBehaviour
 	 // Метод, обновляющий поведение бота
 	private void Update()
 	{
-		if (GameController.Instance.playerData.gameState == GameState.Game)
+		if (GameController.Instance.playerData.gameState == GameState.Play)
 		{
 			
 			if (botHealthBar != null)

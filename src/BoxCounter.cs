@@ -26,7 +26,7 @@ public class BoxCounter : MonoBehaviour
 
     public void UpdateCount()
     {
-        if (BoxPack.Instance.CurrentSize < BoxPack.Instance.MaxSize)
+        if (ShopPack.Instance.CurrentSize < ShopPack.Instance.MaxSize)
         {
             text.color = Color.white;
         }
@@ -37,6 +37,6 @@ public class BoxCounter : MonoBehaviour
             t = 4f;
             cupT = t / 2;
         }
-        text.text = string.Format("{0} / {1}", BoxPack.Instance.CurrentSize, BoxPack.Instance.MaxSize);
+        text.text = string.Format("{0} / {1}", ShopPack.Instance.CurrentSize, ShopPack.Instance.MaxSize);
     }
 }

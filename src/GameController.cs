@@ -621,9 +621,9 @@ public class GameController : MonoBehaviour
 
     public void Loot2backpack(LootItem item)
     {
-        BoxPack.Instance.loot = item;
-        BoxPack.Instance.MaxSize = item.MaxSize;
-        BoxPack.Instance.CurrentSize = item.CurrenSize;
+        ShopPack.Instance.loot = item;
+        ShopPack.Instance.MaxSize = item.MaxSize;
+        ShopPack.Instance.CurrentSize = item.CurrenSize;
         InventoryBackpackBox.Instance.GatherAllitem();
         ItemType[] mas = new ItemType[item.whatToLoot.Count];
         int[] kol = new int[item.whatToLoot.Count];
@@ -637,8 +637,8 @@ public class GameController : MonoBehaviour
     }
     public void Loot2backpack(ItemType[] type, int[] count)
     {
-        BoxPack.Instance.gridLayoutGroup.enabled = true;
-        BoxPack.Instance.UpdateItemCount(type, count);
+        ShopPack.Instance.gridLayoutGroup.enabled = true;
+        ShopPack.Instance.UpdateItemCount(type, count);
     }
     public void poot2backpack()
     {
@@ -647,15 +647,15 @@ public class GameController : MonoBehaviour
         foreach (ItemType it in System.Enum.GetValues(typeof(ItemType)))
         {
            
-            if (BoxPack.Instance.itemsDictionary.ContainsKey(it)) {
+            if (ShopPack.Instance.itemsDictionary.ContainsKey(it)) {
                 type.Add(it);
-                count.Add(BoxPack.Instance.itemsDictionary[it].count);
+                count.Add(ShopPack.Instance.itemsDictionary[it].count);
             }
         }
         poot2backpack(type, count);
         foreach (ItemType it in ItemsSetup.Instance.itemsDictionary.Keys)
         {
-            BoxPack.Instance.RemoveItem(it, true);
+            ShopPack.Instance.RemoveItem(it, true);
         }
         foreach (ItemType it in ItemsSetup.Instance.itemsDictionary.Keys)
         {
@@ -665,12 +665,12 @@ public class GameController : MonoBehaviour
     }
     public void poot2backpack(List<ItemType> type, List<int> count)
     {
-        BoxPack.Instance.loot.whatToLoot = new List<CraftingIngredient>();
+        ShopPack.Instance.loot.whatToLoot = new List<CraftingIngredient>();
         for (int i = 0; i < type.Count; i++)
         {
-            BoxPack.Instance.loot.whatToLoot.Add(new CraftingIngredient());
-            BoxPack.Instance.loot.whatToLoot[i].type = type[i];
-            BoxPack.Instance.loot.whatToLoot[i].count = count[i];
+            ShopPack.Instance.loot.whatToLoot.Add(new CraftingIngredient());
+            ShopPack.Instance.loot.whatToLoot[i].type = type[i];
+            ShopPack.Instance.loot.whatToLoot[i].count = count[i];
         }
     }
 

@@ -120,8 +120,14 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 		showCount = showCountOnStart;
 	}
 
+	// A copy is dragged, so the panel keeps its entry; a copy that no panel took goes at the end.
 	public void OnBeginDrag(PointerEventData eventData)
 	{
+		itemBeingDragged = Instantiate(this);
+		itemBeingDragged.transform.SetParent(floatingParent, false);
+		itemBeingDragged.parentInventory = parentInventory;
+		itemBeingDragged.count = count;
+		StartCoroutine(PrepareToDrag());
 	}
 
 	private IEnumerator PrepareToDrag()
@@ -140,9 +146,15 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
 	public void OnDrag(PointerEventData eventData)
 	{
+		itemBeingDragged.transform.position = eventData.position;
 	}
 	public void OnEndDrag(PointerEventData eventData)
 	{
+		if(itemBeingDragged.transform.parent == floatingParent)
+		{
+			Destroy(itemBeingDragged.gameObject);
+		}
+		itemBeingDragged = null;
 	}
 
 	public void ItemClick()
@@ -215,7 +227,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 			InventoryBackpackBox.Instance.UpdateItemCount(type, count);
 			if(GameController.Instance.canloot)
 			{
-				BoxPack.Instance.RemoveItem(type, true);
+				ShopPack.Instance.RemoveItem(type, true);
 			}
 		}
 		else
@@ -229,8 +241,8 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 	}
 	public void Poot()
 	{
-		BoxPack.Instance.UpdateItemCount(type, count);
-		if(BoxPack.Instance.CanPoot)
+		ShopPack.Instance.UpdateItemCount(type, count);
+		if(ShopPack.Instance.CanPoot)
 		{
 			InventoryBackpack.Instance.RemoveItemFull(type);
 			InventoryBackpackBox.Instance.RemoveItem(type, true);

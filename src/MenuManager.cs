@@ -11,5 +11,6 @@ public class MenuManager : MonoBehaviour
 
 	public void OpenGameURL(string sURL)
 	{
+		Application.OpenURL(sURL);
 	}
 }

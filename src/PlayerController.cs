@@ -96,11 +96,17 @@ public class PlayerController : MonoBehaviour {
         if (Coll.gameObject.layer == LayerMask.NameToLayer ("Water")) {
             Water = true;
         }
+        if (Coll.CompareTag ("Loot")) {
+            GameController.Instance.ProcessLoot (Coll, true);
+        }
     }
 
     public void OnTriggerExit (Collider Coll) {
         if (Coll.gameObject.layer == LayerMask.NameToLayer ("Water")) {
             Water = false;
+        }
+        if (Coll.CompareTag ("Loot")) {
+            GameController.Instance.ProcessLoot (Coll, false);
         }
     }
 

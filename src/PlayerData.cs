@@ -211,7 +211,7 @@ public class PlayerData : MonoBehaviour
   public void UpdateStats()
   {
     UpdateHealth();
-    if (gameState == GameState.RUN)
+    if (gameState == GameState.Play)
     {
       if (useEnergy)
       {

@@ -106,14 +106,34 @@ namespace AdvertisingPack
 			rewardedVideoRetryCounter = 0;
 		}
 
+		/// <summary>
+		/// Starts a ready ad at once; otherwise requests one and marks the time, so that
+		/// OnAdAvailable starts it when it loads within awaitLoading.
+		/// </summary>
 		public override void ShowInterstitial()
 		{
-			
+			if (IsInterstitialReady())
+			{
+				interstitialProccess.ExecuteCommand(Command.Invoke);
+			}
+			else if (interstitialProccess != null)
+			{
+				invokeInterstitialAfterLoad = timestamp;
+				interstitialProccess.ExecuteCommand(Command.Request);
+			}
 		}
 
 		public override void ShowRewardedVideo()
 		{
-			
+			if (IsRewardedVideoReady())
+			{
+				rewardedVideoProcess.ExecuteCommand(Command.Invoke);
+			}
+			else if (rewardedVideoProcess != null)
+			{
+				invokeRewardedVideoAfterLoad = timestamp;
+				rewardedVideoProcess.ExecuteCommand(Command.Request);
+			}
 		}
 
 		public override bool IsInterstitialReady()
@@ -210,6 +230,8 @@ namespace AdvertisingPack
 					Debug.Log("timestamp: " + timestamp);
 					if (timestamp - invokeInterstitialAfterLoad <= awaitLoading)
 					{
+						// The mark is used once, so the load that follows this ad's finish waits.
+						invokeInterstitialAfterLoad = 0;
 						if (interstitialProccess != null)
 							interstitialProccess.ExecuteCommand(Command.Invoke);
 					}
@@ -228,6 +250,7 @@ namespace AdvertisingPack
 					Debug.Log("timestamp: " + timestamp);
 					if (timestamp - invokeRewardedVideoAfterLoad <= awaitLoading)
 					{
+						invokeRewardedVideoAfterLoad = 0;
 						if (rewardedVideoProcess != null)
 							rewardedVideoProcess.ExecuteCommand(Command.Invoke);
 					}
@@ -500,18 +523,33 @@ namespace AdvertisingPack
 
 			private void RequestAd()
 			{
-				
+				if (Application.internetReachability != NetworkReachability.NotReachable)
+				{
+					RewardedVideoRequester request = RewardedVideoRequester.Create();
+					request.Request();
+				}
+				else
+				{
+					ExecuteCommand(Command.Failed);
+				}
 			}
 
 			private void StartAd()
 			{
-				
+				if (rewardedVideoAd != null)
+				{
+					rewardedVideoAd.Start();
+					rewardedVideoAd = null;
+				}
+				else
+				{
+					ExecuteCommand(Command.Finish);
+				}
 			}
 
 			public void ExecuteCommand(Command command, Ad ad = null)
 			{
-				// Same acceptance rule and order as the interstitial process; here the stored ad
-				// is only set and cleared.
+				// Same acceptance rule, order and side effects as the interstitial process.
 				if (GetNext(command) != CurrentState)
 				{
 					if (printDebug) Debug.Log("RewardedVideoProccess - Command " + command + " switches state to " + GetNext(command));

@@ -1,0 +1,24 @@
+/*
+ * A bar showing current of max: the fill of its image.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StatBar : MonoBehaviour
+{
+	public Image fill;
+	public int max;
+	public int current;
+
+	public void SetMax(int value)
+	{
+		max = value;
+		fill.fillAmount = max > 0 ? (float)current / max : 0f;
+	}
+
+	public void SetCurrent(int value)
+	{
+		current = value;
+		fill.fillAmount = max > 0 ? (float)current / max : 0f;
+	}
+}
