@@ -240,7 +240,7 @@ public static class Scenes
         nearDoor.BaseConstructionPanel = Make("BaseConstructionPanel", canvas, false);
         StatBarEnemyHP enemyHP = Add<StatBarEnemyHP>("EnemyHP", game);
         enemyHP.fill = enemyHP.gameObject.AddComponent<Image>();
-        WeaponsStrenght strength = Add<WeaponsStrenght>("WeaponsStrenght", game);
+        WeaponsStrenght strength = Add<WeaponsStrenght>("WeaponsStrenght", canvas);
         strength.screenItem.ToolImage = AddImage("ToolImage", strength.gameObject);
         AttackButtonSprite attackButton = Add<AttackButtonSprite>("AttackButton", game);
         attackButton.img = attackButton.gameObject.AddComponent<Image>();
@@ -280,7 +280,7 @@ public static class Scenes
         InventoryBackpack backpack = Add<InventoryBackpack>("Backpack", inventory);
         backpack.gameObject.AddComponent<GridLayoutGroup>();
         backpack.itemPrefab = itemPrefab;
-        Add<InventoryHotPanel>("HotPanel", game).gameObject.AddComponent<GridLayoutGroup>();
+        Add<InventoryHotPanel>("HotPanel", canvas).gameObject.AddComponent<GridLayoutGroup>();
         Add<InventoryEquipped>("Equipped", inventory);
         ArmoryItemSprite[] armory = new[] { "Head", "Body", "Lags", "Hands", "Steps", "Bag" }.Select(name =>
         {

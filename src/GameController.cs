@@ -1080,8 +1080,6 @@ public class GameController : MonoBehaviour
         CheatConsole.OnClearPrefs += OnCheatDelete;
         CheatConsole.OnWinLevel += OnCheatLevel;
 
-        //Сразу загружаем стартовые предметы
-        LoadStartingLoots ();
         //Отображаем окно с миссией только если ещё не загружалась игра
 		if(PlayerPrefs.GetInt("tutor_",0)==0)
         {
@@ -1095,6 +1093,8 @@ public class GameController : MonoBehaviour
         }
 
         LoadAllItems ();
+        //Стартовые предметы после сохранённых, чтобы кулаков был один
+        LoadStartingLoots ();
         LoadPartsOfMap ();
         LoadTravelRocks ();
     }

@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine): Transform hierarchy (local values, world values derived
 // through the parent chain) and RectTransform.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal Vector3 lp, ls = Vector3.one;
     internal Quaternion lr = Quaternion.identity;
@@ -41,7 +40,6 @@ public class Transform : Component, IEnumerable
     public Transform root { get { var t = this; while (t.par != null) t = t.par; return t; } }
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
     // Direct children by name; a path "a/b" descends (inactive children included).
     public Transform Find(string n)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): UI components (UnityEngine.UI), event system handler
 // interfaces (UnityEngine.EventSystems), UnityAction (UnityEngine.Events), SceneManager
-// (UnityEngine.SceneManagement) and a placeholder for UnityEngine.AI. Plain data holders: nothing is drawn and no pointer events are generated.
+// (UnityEngine.SceneManagement) and a placeholder for UnityEngine.AI. Nothing is drawn and no pointer
+// events are generated.
 
 namespace UnityEngine.UI
 {
