@@ -73,9 +73,9 @@ public class InventoryHotPanel : InventoryPanel
 
 	public void UpdateItemsCount()
 	{
-		foreach(InventoryItem item in items)
+		foreach(InventoryItem item in itemsDictionary.Values.ToList())
 		{
-			int count = GameController.Instance.playerData.counterGathered[(int)item.type];
+			int count = InventoryBackpack.Instance.HaveItem(item.type) ? InventoryBackpack.Instance.itemsDictionary[item.type].count : 0;
 			if(count > 0)
 			{
 				item.count = count;

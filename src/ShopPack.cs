@@ -3,7 +3,7 @@
  * itemPrefab with a count. Drops and AddItem do nothing, so entries appear only through the two
  * UpdateItemCount overloads. Removal takes either one unit or the whole stack. CurrentSize counts
  * slot objects, and only the single-type update compares it with MaxSize and reports in CanPoot
- * whether a new type got a slot.
+ * whether the items went in (an existing type always does, a new type only while it gets a slot).
  */
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -180,6 +180,7 @@ public class ShopPack : InventoryPanel
         {
 
             item = itemsDictionary[type];
+            CanPoot = true;
             if (count <= 0)
             {
                 itemsDictionary.Remove(type);
