@@ -88,6 +88,7 @@ public static class Scenes
     static void Catalogue(ItemsSetup setup)
     {
         GameObject campfire = Host.NewPrefab("Campfire");
+        campfire.tag = "Campfire";
         campfire.AddComponent<BoxCollider>();
         setup.weapons = new[]
         {

@@ -99,6 +99,10 @@ public class PlayerController : MonoBehaviour {
         if (Coll.CompareTag ("Loot")) {
             GameController.Instance.ProcessLoot (Coll, true);
         }
+        if (Coll.CompareTag ("Campfire")) {
+            GameController.Instance.canCook = true;
+            GameController.Instance.CookButton.SetActive (true);
+        }
     }
 
     public void OnTriggerExit (Collider Coll) {
@@ -107,6 +111,10 @@ public class PlayerController : MonoBehaviour {
         }
         if (Coll.CompareTag ("Loot")) {
             GameController.Instance.ProcessLoot (Coll, false);
+        }
+        if (Coll.CompareTag ("Campfire")) {
+            GameController.Instance.canCook = false;
+            GameController.Instance.CookButton.SetActive (false);
         }
     }
 

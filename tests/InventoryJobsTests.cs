@@ -117,7 +117,9 @@ public class InventoryJobsTests : GameTest
         gc.LootTheItem(ItemType.Meat);
         gc.Cook();
         Assert.Equal(1, Count(ItemType.Meat));
-        gc.canCook = true; // what a campfire nearby would set: nothing in the game does (reported)
+        Collider campfire = Object.Instantiate(ItemsSetup.Instance.itemsDictionary[ItemType.Campfire].prefab).GetComponent<Collider>();
+        Host.EnterTrigger(gc.pltr.gameObject, campfire);
+        Assert.True(gc.CookButton.activeSelf);
         gc.Cook();
         Assert.Equal(0, Count(ItemType.Meat));
         Assert.Equal(1, Count(ItemType.FriedMeat));
