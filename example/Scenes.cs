@@ -237,7 +237,7 @@ public static class Scenes
         nearDoor.button_EnterBase = Make("BtnEnterBase", game, false);
         nearDoor.button_ExitBase = Make("BtnExitBase", game, false);
         nearDoor.button_Build = Make("BtnBuild", game, false);
-        nearDoor.BaseConstructionPanel = Make("BaseConstructionPanel", canvas, false);
+        nearDoor.BaseConstructionPanel = Make("BaseConstructionPanel", canvas);
         StatBarEnemyHP enemyHP = Add<StatBarEnemyHP>("EnemyHP", game);
         enemyHP.fill = enemyHP.gameObject.AddComponent<Image>();
         WeaponsStrenght strength = Add<WeaponsStrenght>("WeaponsStrenght", game);
@@ -333,8 +333,8 @@ public static class Scenes
         Add<InventoryBackpackBox>("BackpackBox", box).gameObject.AddComponent<GridLayoutGroup>();
         Add<BoxCounter>("BoxCounter", box).gameObject.AddComponent<Text>();
 
-        // The base's building mode.
-        UnderwaterBaseConstructor constructor = Add<UnderwaterBaseConstructor>("UnderwaterBaseConstructor");
+        // The base's building mode: the constructor is on its panel, which it hides at start.
+        UnderwaterBaseConstructor constructor = nearDoor.BaseConstructionPanel.AddComponent<UnderwaterBaseConstructor>();
         constructor.recipeDetailsBuildings = buildings;
         constructor.fps_nearDoor = nearDoor;
         nearDoor.UBC = constructor;

@@ -168,6 +168,7 @@ public class RecipeDetails : MonoBehaviour
         }
       }
 
+      if (flag)
       for (int i = recipe.ingredients.Length; i < recipe.needItems.Length + recipe.ingredients.Length; i++)
       {
         flag = false;
