@@ -277,9 +277,11 @@ internal static class Engine
         else Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered with Host.RegisterScene");
     }
 
+    // Objects that OnDisable/OnDestroy create while the scene closes are cleaned up with it.
     internal static void DestroyScene()
     {
-        foreach (var g in scene.Where(g => g.tr.par == null).ToList()) DestroyNow(g);
+        for (int guard = 0; guard < 10 && scene.Count > 0; guard++)
+            foreach (var g in scene.Where(g => g.tr.par == null).ToList()) DestroyNow(g);
         pendingDestroy.Clear();
     }
 
