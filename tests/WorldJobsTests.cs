@@ -1,0 +1,307 @@
+// The world jobs (W1-W9) and the rules they rest on.
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+using Xunit;
+
+public class WorldJobsTests : GameTest
+{
+    static BotSpawnPoint Spawn => GameObject.Find("SpawnPoint").GetComponent<BotSpawnPoint>();
+
+    // A boar made as BotSpawnPoint.CreateBot makes one, z metres in front of the player.
+    static BotController Bot(float z)
+    {
+        BotSpawnPoint spawn = Spawn;
+        GameObject g = Object.Instantiate(spawn.botAnimals[0], GameController.Instance.pltr.position + new Vector3(0, 0, z), Quaternion.identity);
+        g.transform.SetParent(spawn.transform);
+        spawn.bots.Add(g);
+        BotSpawnPoint.allBots.Add(g);
+        BotController bot = g.GetComponent<BotController>();
+        bot.parentpoint = spawn;
+        return bot;
+    }
+
+    [Fact]
+    public void SpawnPointMakesABoar()
+    {
+        Load();
+        BotSpawnPoint spawn = Spawn;
+        spawn.randomInstancePercent = 100;
+        Host.RunFor(spawn.timer + 3.1f);
+        GameObject boar = Assert.Single(spawn.bots);
+        Assert.Same(spawn, boar.GetComponent<BotController>().parentpoint);
+        Assert.Contains(boar, BotSpawnPoint.allBots);
+    }
+
+    [Fact]
+    public void SpawnPointKeepsItsDistancesAndCaps()
+    {
+        GameController gc = Load();
+        BotSpawnPoint spawn = Spawn;
+        spawn.randomInstancePercent = 100;
+        spawn.timer = 0.1f;
+        spawn.botAnimals[0].GetComponent<BotController>().MoveSpeed = 0; // bots stay; WalkAway moves them off
+        Vector3 point = spawn.transform.position, start = gc.pltr.position;
+        void WalkAway()
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                foreach (GameObject b in spawn.bots) b.transform.position = point + new Vector3(0, 0, 20);
+                Host.RunFor(0.5f);
+            }
+        }
+        foreach (float d in new[] { 30f, 200f })
+        {
+            gc.pltr.position = point + new Vector3(0, 0, d);
+            Host.RunFor(4);
+            Assert.Empty(spawn.bots);
+        }
+        gc.pltr.position = start;
+        Host.RunFor(4);
+        Assert.Single(spawn.bots); // a bot within 8 m of the point blocks the next
+        WalkAway();
+        Assert.Equal(spawn.maxBotsInSpawnPoint, spawn.bots.Count);
+        GameObject far = spawn.bots[0];
+        far.transform.position = start + new Vector3(0, 0, 300);
+        Host.Step();
+        Assert.True(far == null && !spawn.bots.Contains(far) && !BotSpawnPoint.allBots.Contains(far));
+        spawn.maxBotsInSpawnPoint = 100;
+        WalkAway();
+        Assert.Equal(BotSpawnPoint.maxBotsInScene, BotSpawnPoint.allBots.Count);
+    }
+
+    [Fact]
+    public void AggressiveBotAttacksAndAWeakOneFlees()
+    {
+        GameController gc = Load();
+        BotController boar = Bot(1.5f);
+        BotController weak = Bot(-3);
+        weak.BehaviourType = BotAggressiveness.Weak;
+        weak.GetHit(1);
+        Host.RunFor(1.9f);
+        Assert.True(gc.playerData.healthCurrent <= 100 - boar.Damage);
+        Assert.Equal(BotAggressiveness.Flee, weak.BehaviourType);
+        Assert.True(weak.CurrentDistance > 6);
+    }
+
+    [Fact]
+    public void BotSeesAtNightOnly()
+    {
+        Load();
+        BotController boar = Bot(100);
+        boar.NightVision = new GameObject("NightVision");
+        DayNightSurvival.Instance.stime = 90;
+        Host.Step(2);
+        Assert.False(boar.NightVision.activeSelf);
+        DayNightSurvival.Instance.stime = 270;
+        Host.Step(2);
+        Assert.True(boar.NightVision.activeSelf);
+    }
+
+    [Fact]
+    public void HitLowersHealthAndAKillPays()
+    {
+        GameController gc = Load();
+        BotController boar = Bot(100);
+        int scores = gc.scores, xp = gc.playerXP;
+        boar.GetHit(4);
+        Assert.Equal(6, boar.HealthCurrent);
+        Assert.Equal(6, StatBarEnemyHP.Instance.current);
+        boar.GetHit(10);
+        Host.Step();
+        Assert.Equal((scores + boar.Scores, xp + boar.Scores), (gc.scores, gc.playerXP));
+        Assert.Equal((1, 1), (Count(ItemType.Meat), Count(ItemType.AnimalSkin)));
+        Host.RunFor(8);
+        Assert.True(boar == null);
+    }
+
+    [Fact]
+    public void ArrowHitsAnAnimal()
+    {
+        GameController gc = Load();
+        BotController boar = Bot(10);
+        boar.HealthMax = 100;
+        boar.HealthCurrent = 100;
+        GameObject bow = new GameObject("Bow");
+        bow.transform.position = gc.pltr.position + new Vector3(1, 0, 0);
+        GameObject a = new GameObject("Arrow");
+        a.transform.SetParent(bow.transform, false);
+        a.AddComponent<BoxCollider>().enabled = false;
+        a.AddComponent<Rigidbody>().isKinematic = true;
+        a.AddComponent<ConstantForce>().enabled = false;
+        Arrow arrow = a.AddComponent<Arrow>();
+        arrow.Shoot();
+        Host.Step();
+        Assert.True(arrow.coll.enabled && arrow.force.enabled && !arrow.rbody.isKinematic);
+        Assert.True(Vector3.Angle(a.transform.forward, boar.transform.position - a.transform.position) < 5);
+        Host.Collide(a, new Collision(boar.GetComponent<Collider>()));
+        Assert.InRange(boar.HealthCurrent, 81, 90);
+        Assert.Same(boar.transform, a.transform.parent);
+        Assert.True(arrow.hasHit && !arrow.coll.enabled && arrow.rbody.isKinematic);
+    }
+
+    [Fact]
+    public void RopeCarriesThePlayerDownAndUp()
+    {
+        GameController gc = Load();
+        PlayerData pd = gc.playerData;
+        TravelRope rope = GameObject.Find("Rope1").GetComponent<TravelRope>();
+        float resistance = pd.WarmResistance;
+        rope.Travel(true);
+        Host.RunFor(1);
+        Assert.InRange(gc.pltr.position.y, 3f, 49f);
+        Host.RunFor(5);
+        Assert.Equal(rope.lowerPosition.transform.position, gc.pltr.position);
+        Assert.Equal((2, 2), (pd.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
+        Assert.Equal(resistance * 1.2f, pd.WarmResistance, 4);
+        rope.Travel(false);
+        Host.RunFor(6);
+        Assert.Equal(rope.upperPosition.transform.position, gc.pltr.position);
+        Assert.Equal((1, 1), (pd.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
+        Assert.Equal(resistance, pd.WarmResistance, 4);
+    }
+
+    [Fact]
+    public void RopesFromTheFourthLevelTurnWarmthOffAndBackOn()
+    {
+        PlayerData pd = Load().playerData;
+        TravelRope rope = GameObject.Find("Rope1").GetComponent<TravelRope>();
+        float resistance = pd.WarmResistance;
+        rope.upperLevel = 4;
+        rope.Travel(true);
+        Assert.False(pd.useWarm || pd.barWarm.gameObject.activeSelf);
+        Host.RunFor(6);
+        rope.Travel(false);
+        Assert.True(pd.useWarm && pd.barWarm.gameObject.activeSelf);
+        Host.RunFor(6);
+        rope.upperLevel = 5;
+        rope.Travel(true);
+        Assert.True(pd.useWarm);
+        Assert.Equal(resistance, pd.WarmResistance);
+    }
+
+    [Fact]
+    public void PickedMapPartStaysPicked()
+    {
+        GameController gc = Load();
+        PartOfMap part = GameObject.Find("PartOfMap1").GetComponent<PartOfMap>();
+        Host.EnterTrigger(part.gameObject, gc.pltr.GetComponent<Collider>());
+        Host.Step();
+        Assert.True(part == null && part.mapa.activeSelf && !part.partmapa.activeSelf && part.coin.playCount == 1);
+        MapaPosition marker = part.mapa.GetComponentInChildren<MapaPosition>();
+        Assert.Equal(new Vector3(gc.pltr.position.x * marker.kx + marker.cx, gc.pltr.position.z * marker.ky + marker.cy, 0), marker.transform.localPosition);
+        Host.LoadScene("game");
+        Host.Step();
+        Assert.False(GameController.Instance.PMapa[0].activeSelf);
+    }
+
+    [Fact]
+    public void RainStopsUnderWaterAndOnItsTimers()
+    {
+        GameController gc = Load();
+        Rain rain = GameObject.Find("Rain").GetComponent<Rain>();
+        gc.pltr.position = new Vector3(0, -10, 0);
+        Host.Step(2);
+        Assert.False(rain.prain.gameObject.activeSelf || rain.prain2.isPlaying || rain.prain2.enableEmission);
+        gc.pltr.position = new Vector3(0, 2, 0);
+        Host.Step(2);
+        Assert.True(rain.prain.gameObject.activeSelf && rain.prain2.isPlaying);
+        rain.timer = 0;
+        Host.Step(2);
+        Assert.False(rain.on || rain.prain.enableEmission || rain.aus.volume > 0);
+        rain.GetComponent<RandomRain>().timer = 0;
+        Host.Step();
+        Assert.True(rain.on);
+    }
+
+    [Fact]
+    public void AmbientTriggersDoWhatTheySay()
+    {
+        GameController gc = Load();
+        Spawn.gameObject.SetActive(false);
+        Collider player = gc.pltr.GetComponent<Collider>();
+        MeteorTrigger meteorTrigger = new GameObject("MeteorTrigger").AddComponent<MeteorTrigger>();
+        GameObject meteor = meteorTrigger.meteor = new GameObject("Meteor");
+        meteor.SetActive(false);
+        for (int i = 0; i < 200 && !meteor.activeSelf; i++) Host.EnterTrigger(meteorTrigger.gameObject, player);
+        Assert.True(meteor.activeSelf && PlayerPrefs.GetInt("Meteor") == 1);
+        meteor.SetActive(false);
+        for (int i = 0; i < 50; i++) Host.EnterTrigger(meteorTrigger.gameObject, player);
+        Assert.False(meteor.activeSelf);
+
+        DoorActivator activator = new GameObject("DoorActivator").AddComponent<DoorActivator>();
+        activator.Door = new GameObject("Door");
+        Host.EnterTrigger(activator.gameObject, player);
+        Assert.True(activator.Door.activeSelf);
+        GameObject wing = new GameObject("Wing") { tag = "door" };
+        Host.EnterTrigger(activator.gameObject, wing.AddComponent<BoxCollider>());
+        Assert.False(activator.Door.activeSelf);
+
+        GameObject source = new GameObject("ChaoticSound");
+        AudioSource audio = source.AddComponent<AudioSource>();
+        ChaoticSoundSource chaotic = source.AddComponent<ChaoticSoundSource>();
+        chaotic.audioClip = new AudioClip();
+        Host.Step();
+        Host.EnterTrigger(source, player);
+        Host.RunFor(9.9f);
+        Assert.Equal(0, audio.playCount);
+        Host.RunFor(91);
+        Assert.True(audio.playCount == 1 && audio.lastPlayedClip == chaotic.audioClip);
+
+        Optimizer optimizer = new GameObject("Optimizer").AddComponent<Optimizer>();
+        optimizer.tag = "Tree";
+        optimizer.dist = 100;
+        optimizer.steps = 2;
+        GameObject near = new GameObject("Near") { tag = "Tree" }, far = new GameObject("Far") { tag = "Tree" };
+        near.transform.position = new Vector3(5, 0, 5);
+        far.transform.position = new Vector3(10, 0, 5);
+        Host.Step(2);
+        Assert.True(near.activeSelf && !far.activeSelf);
+    }
+
+    [Fact]
+    public void SmallPartsDoTheirJobs()
+    {
+        GameController gc = Load();
+        AttackButtonSprite button = AttackButtonSprite.Instance;
+        Assert.Same(GameObject.Find("AttackButton"), button.gameObject);
+        button.SetHarpoon();
+        Assert.Same(button.Harpoon, button.img.sprite);
+
+        gc.weaponController.SwitchMeleeTrigger(true);
+        AnimationEventsHelper helper = gc.pltr.gameObject.AddComponent<AnimationEventsHelper>();
+        helper.weaponController = gc.weaponController;
+        helper.MeleeTriggerOff();
+        Assert.False(gc.weaponController.meleeTrigger.enabled);
+
+        GameObject introCamera = new GameObject("IntroCamera");
+        introCamera.AddComponent<BlurOptimized>();
+        introCamera.AddComponent<Animator>();
+        PlayIntro intro = introCamera.AddComponent<PlayIntro>();
+        Host.Step();
+        intro.FinishCamera();
+        Host.Step();
+        Assert.True(intro == null && introCamera.GetComponent<Animator>() == null && introCamera.GetComponent<BlurOptimized>() == null);
+
+        gc.LootTheItem(ItemType.Iron);
+        GameObject label = new GameObject("Name");
+        Text text = label.AddComponent<Text>();
+        label.AddComponent<InventoryItemNameRes>().inv = InventoryBackpack.Instance.itemsDictionary[ItemType.Iron];
+        Host.Step();
+        Assert.Equal("Scrap", text.text);
+
+        RandomMaterial random = new GameObject("Skin").AddComponent<RandomMaterial>();
+        random.target = random.gameObject;
+        SkinnedMeshRenderer skin = random.gameObject.AddComponent<SkinnedMeshRenderer>();
+        random.mats = new[] { new Material(), new Material() };
+        Host.Step();
+        Assert.Contains(skin.material, random.mats);
+
+        Assert.Same(Main.Instance.gameObject, GameObject.Find("Main"));
+
+        InvTest invTest = new GameObject("InvTest").AddComponent<InvTest>();
+        invTest.go = true;
+        Host.Step();
+        Assert.True(!invTest.go && invTest.ipBack == InventoryBackpack.Instance && invTest.ipEq == InventoryEquipped.Instance);
+    }
+}
