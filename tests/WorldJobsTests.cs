@@ -162,6 +162,63 @@ public class WorldJobsTests : GameTest
     }
 
     [Fact]
+    public void RockKeepsItsRopeAndTheMapTintsItsIcon()
+    {
+        Load();
+        Image icon = new GameObject("Rock1").AddComponent<Image>();
+        GameObject map = new GameObject("RockMap");
+        map.SetActive(false);
+        map.AddComponent<TravelRockMap>().icons = new[] { icon.gameObject };
+        map.SetActive(true);
+        Assert.Equal(new Color(0.3f, 0.3f, 0.3f, 0.6f), icon.color);
+        TravelRock rock = Rock();
+        Host.Step();
+        Assert.False(rock.HaveRope() || rock.transform.Find("Rope").gameObject.activeSelf);
+        rock.SetupRope();
+        map.SetActive(false);
+        map.SetActive(true);
+        Assert.Equal((true, Color.white), (rock.HaveRope(), icon.color));
+        TravelRock again = Rock();
+        Host.Step();
+        Assert.Equal(("TravelRock", true), (again.tag, again.transform.Find("Rope").gameObject.activeSelf));
+    }
+
+    static TravelRock Rock()
+    {
+        GameObject rock = new GameObject("Rock1");
+        GameObject rope = new GameObject("Rope");
+        rope.transform.SetParent(rock.transform);
+        rope.SetActive(false);
+        return rock.AddComponent<TravelRock>();
+    }
+
+    [Fact]
+    public void BotsShowTheirHealthSwimAndGoWhenFarOrDrowned()
+    {
+        Load();
+        BotController far = Bot(100);
+        far.FarDistance = 50;
+        BotController drowned = Bot(120);
+        drowned.WaterHeight = 10;
+        BotController boar = Bot(140);
+        GameObject bar = new GameObject("Bar");
+        bar.transform.SetParent(boar.transform);
+        bar.AddComponent<MeshRenderer>();
+        BotHealthBar healthBar = bar.AddComponent<BotHealthBar>();
+        healthBar.barIndicatorTransform = new GameObject("Fill").transform;
+        healthBar.barBackTransform = new GameObject("Back").transform;
+        BotSimpleFish fish = new GameObject("Fish").AddComponent<BotSimpleFish>();
+        boar.GetHit(4);
+        Host.RunFor(4);
+        Assert.True(far == null && drowned == null && boar != null);
+        Assert.Equal(0.6f, healthBar.barIndicatorTransform.localScale.x, 3);
+        Assert.Equal(0.4f, healthBar.barBackTransform.localScale.x, 3);
+        Assert.InRange(fish.transform.position.x, 3.9f, 4.1f);
+        Host.RunFor(12);
+        Assert.InRange(Vector3.Distance(fish.transform.position, Vector3.zero), 0f, 9f);
+    }
+
+    [Fact]
     public void RopesFromTheFourthLevelTurnWarmthOffAndBackOn()
     {
         PlayerData pd = Load().playerData;
