@@ -33,6 +33,7 @@ public class GameJobsTests : GameTest
         gc.playerData.warmcurrent = 30;
         gc.playerData.travelLevel = 2;
         gc.pltr.position = new Vector3(10, 5, -7);
+        SwimmingController.Instance.inWater = true;
         gc.SaveAllItems();
 
         gc = Load();
@@ -50,6 +51,7 @@ public class GameJobsTests : GameTest
         Assert.InRange(pd.fulnessCurrent, 39.9f, 40f);
         Assert.InRange(pd.warmcurrent, 29.9f, 30f);
         Assert.True(Vector3.Distance(new Vector3(10, 6.1f, -7), gc.pltr.position) < 0.001f);
+        Assert.True(SwimmingController.Instance.inWater);
     }
 
     [Fact]
