@@ -49,7 +49,6 @@ public static class Host
 
     // What the physics engine would deliver: the message goes to the receiver's enabled behaviours.
     public static void EnterTrigger(GameObject receiver, Collider other) => Engine.Deliver(receiver, "OnTriggerEnter", other);
-    public static void StayTrigger(GameObject receiver, Collider other) => Engine.Deliver(receiver, "OnTriggerStay", other);
     public static void ExitTrigger(GameObject receiver, Collider other) => Engine.Deliver(receiver, "OnTriggerExit", other);
     public static void Collide(GameObject receiver, Collision collision) => Engine.Deliver(receiver, "OnCollisionEnter", collision);
 
