@@ -13,12 +13,17 @@ public class StatBar : MonoBehaviour
 	public void SetMax(int value)
 	{
 		max = value;
-		fill.fillAmount = max > 0 ? (float)current / max : 0f;
+		Show();
 	}
 
 	public void SetCurrent(int value)
 	{
 		current = value;
+		Show();
+	}
+
+	void Show()
+	{
 		fill.fillAmount = max > 0 ? (float)current / max : 0f;
 	}
 }
