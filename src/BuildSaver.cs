@@ -24,7 +24,7 @@ public class BuildSaver : MonoBehaviour
 		int i = PlayerPrefs.GetInt("BuildCount", 0);
 		Vector3 p = tr.position;
 		Vector3 r = tr.eulerAngles;
-		PlayerPrefs.SetString("Build" + i, FormattableString.Invariant($"{(int)type};{p.x};{p.y};{p.z};{r.x};{r.y};{r.z}"));
+		PlayerPrefs.SetString("Build" + i, string.Format(CultureInfo.InvariantCulture, "{0};{1};{2};{3};{4};{5};{6}", (int)type, p.x, p.y, p.z, r.x, r.y, r.z));
 		PlayerPrefs.SetInt("BuildCount", i + 1);
 	}
 }

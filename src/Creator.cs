@@ -8,7 +8,6 @@ public class Creator : MonoBehaviour
 {
 	public GameObject obj;
 	public ItemType objtype;
-	public buildMode mode;
 	public float distance = 3f;
 
 	public void UpdateObj2(GameObject go, buildMode buildMode)
@@ -18,7 +17,6 @@ public class Creator : MonoBehaviour
 			Destroy(obj);
 		}
 		obj = go;
-		mode = buildMode;
 	}
 
 	void Update()

@@ -169,13 +169,15 @@ public class RecipeDetails : MonoBehaviour
       }
 
       if (flag)
-      for (int i = recipe.ingredients.Length; i < recipe.needItems.Length + recipe.ingredients.Length; i++)
       {
-        flag = false;
-        if (ingredients[i].isEnough)
+        for (int i = recipe.ingredients.Length; i < recipe.needItems.Length + recipe.ingredients.Length; i++)
         {
-          flag = true;
-          break;
+          flag = false;
+          if (ingredients[i].isEnough)
+          {
+            flag = true;
+            break;
+          }
         }
       }
 

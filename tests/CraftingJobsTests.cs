@@ -13,6 +13,14 @@ public class CraftingJobsTests : GameTest
         return gc.recipesWindow;
     }
 
+    // An axe and wood in the backpack, and the campfire recipe clicked in the window.
+    static void ClickCampfire(GameController gc, int wood)
+    {
+        gc.LootTheItem(ItemType.Axe);
+        gc.LootTheItem(ItemType.Wood, wood);
+        Open(gc).recipeItems[1].ItemClick();
+    }
+
     static string[] Listed(RecipesWindow window)
     {
         return window.recipesGridTrf.GetComponentsInChildren<RecipeItem>().Select(item => item.text.text).ToArray();
@@ -42,9 +50,7 @@ public class CraftingJobsTests : GameTest
     public void ClickedRecipeFillsBothDetailPanels()
     {
         GameController gc = Load();
-        gc.LootTheItem(ItemType.Axe);
-        gc.LootTheItem(ItemType.Wood, 2);
-        Open(gc).recipeItems[1].ItemClick();
+        ClickCampfire(gc, 2);
 
         RecipeDetails details = RecipeDetails.Instance;
         Assert.Equal("Campfire", details.Recname.text);
@@ -68,33 +74,20 @@ public class CraftingJobsTests : GameTest
     public void CraftTakesTheIngredientsGivesTheResultAndWearsTheTool()
     {
         GameController gc = Load();
-        gc.LootTheItem(ItemType.Axe);
+        ClickCampfire(gc, 13);
         gc.Equip(ItemType.Axe);
-        gc.LootTheItem(ItemType.Wood, 7);
         ItemsSetup.Instance.recipes[1].count = 2;
-        Open(gc).recipeItems[1].ItemClick();
         RecipeDetails.Instance.Craft();
+        Weapon axe = gc.weaponController.weapons[gc.weaponController.GetNumber(ItemType.Axe)];
 
         Assert.Equal(2, Count(ItemType.Campfire));
-        Assert.Equal(1, Count(ItemType.Wood));
-        Assert.Equal(5, gc.weaponController.weapons[gc.weaponController.GetNumber(ItemType.Axe)].Durability);
+        Assert.Equal(7, Count(ItemType.Wood));
+        Assert.Equal(5, axe.Durability);
         Assert.Equal(ItemType.Axe, gc.weaponController.currentWeaponType);
         Assert.True(Logged("Craft Item = Campfire"));
-    }
 
-    [Fact]
-    public void ToolUsedUpAtZeroGivesBackTheFists()
-    {
-        GameController gc = Load();
-        gc.LootTheItem(ItemType.Axe);
-        gc.Equip(ItemType.Axe);
-        gc.LootTheItem(ItemType.Wood, 3);
-        Weapon axe = gc.weaponController.weapons[gc.weaponController.GetNumber(ItemType.Axe)];
-        axe.Durability = 5;
-        Open(gc).recipeItems[1].ItemClick();
+        // The next craft uses the axe up: it goes, and the fists are the tool again.
         RecipeDetails.Instance.Craft();
-
-        Assert.Equal(1, Count(ItemType.Campfire));
         Assert.Equal(0, Count(ItemType.Axe));
         Assert.Equal(axe.DurabilityMax, axe.Durability);
         Assert.Equal(ItemType.Fists, gc.weaponController.currentWeaponType);

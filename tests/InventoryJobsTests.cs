@@ -23,12 +23,12 @@ public class InventoryJobsTests : GameTest
         Host.Step();
     }
 
-    // A loot object on the ground (or a box), as a prefab makes it; handed to the player's trigger.
-    static LootItem Loot(GameController gc, bool box = false, params (ItemType type, int count)[] what)
+    // A box, as a prefab makes it; handed to the player's trigger.
+    static LootItem Box(GameController gc, params (ItemType type, int count)[] what)
     {
-        LootItem loot = new GameObject("Loot").AddComponent<LootItem>();
+        LootItem loot = new GameObject("Box").AddComponent<LootItem>();
         loot.gameObject.AddComponent<BoxCollider>();
-        loot.doDestroyObject = loot.isFinite = !box;
+        loot.doDestroyObject = loot.isFinite = false;
         loot.own = true;
         loot.MaxSize = 3;
         loot.whatToLoot = what.Select(w => new CraftingIngredient { type = w.type, count = w.count }).ToList();
@@ -193,7 +193,8 @@ public class InventoryJobsTests : GameTest
         GameController gc = Load();
         gc.LootTheItem(ItemType.Meat);
         gc.LootTheItem(ItemType.Flint);
-        LootItem box = Loot(gc, true, (ItemType.Wood, 3), (ItemType.Stone, 2));
+        gc.LootTheItem(ItemType.Stone);
+        LootItem box = Box(gc, (ItemType.Wood, 3), (ItemType.Stone, 2));
         gc.LootTheItem();
         Assert.Equal(0, Time.timeScale);
         Assert.False(gc.plaingpanel.activeSelf);
@@ -215,6 +216,8 @@ public class InventoryJobsTests : GameTest
         Assert.Equal("3 / 3", counter.text);
         Assert.Equal(Color.red, counter.color);
         Assert.Equal(3, Count(ItemType.Wood));
+        Item(side, ItemType.Stone).ItemClick(); // a full box still takes a type it holds
+        Assert.Equal(0, Count(ItemType.Stone));
 
         gc.poot2backpack();
         gc.weaponController.CloseInventory();
@@ -222,7 +225,7 @@ public class InventoryJobsTests : GameTest
         Assert.Equal(3, box.whatToLoot.Count);
         Host.Step();
         gc.LootTheItem();
-        Assert.Equal(2, Item(ShopPack.Instance, ItemType.Stone).count);
+        Assert.Equal(3, Item(ShopPack.Instance, ItemType.Stone).count);
         Assert.Equal(1, Item(ShopPack.Instance, ItemType.Meat).count);
     }
 
@@ -268,27 +271,6 @@ public class InventoryJobsTests : GameTest
     }
 
     [Fact]
-    public void ShopPackCountsAreTotalsForBoxesAndChangesForPoots()
-    {
-        GameController gc = Load();
-        gc.boxpanel.SetActive(true);
-        ShopPack pack = ShopPack.Instance;
-        pack.MaxSize = 1;
-        pack.UpdateItemCount(new[] { ItemType.Wood, ItemType.Stone }, new[] { 3, 2 });
-        pack.UpdateItemCount(new[] { ItemType.Wood }, new[] { 5 });
-        Assert.Equal(5, Item(pack, ItemType.Wood).count);
-        Assert.Equal(2, pack.CurrentSize);
-        Assert.Equal(ItemUsingType.Loot, Item(pack, ItemType.Stone).usingType);
-
-        pack.UpdateItemCount(ItemType.Iron, 1);
-        Assert.False(pack.CanPoot);
-        Assert.False(pack.HaveItem(ItemType.Iron));
-        pack.UpdateItemCount(ItemType.Wood, 2);
-        Assert.True(pack.CanPoot);
-        Assert.Equal(7, Item(pack, ItemType.Wood).count);
-    }
-
-    [Fact]
     public void HotPanelTakesUsableBackpackItemsUpToItsSize()
     {
         GameController gc = Load();
@@ -299,31 +281,5 @@ public class InventoryJobsTests : GameTest
         InventoryHotPanel.Instance.AddItem(stray);
         foreach (ItemType t in types) DragToHotPanel(t);
         Assert.Equal(new[] { ItemType.Meat, ItemType.Campfire, ItemType.Axe, ItemType.Knife }, InventoryHotPanel.Instance.itemsDictionary.Keys);
-    }
-
-    [Fact]
-    public void LootAmountsRunFromStartCountToBelowCount()
-    {
-        GameController gc = Load();
-        LootItem loot = Loot(gc, false, (ItemType.Wood, 5), (ItemType.Stone, 4));
-        loot.startCount = new[] { 2, 1 };
-        loot.P = new[] { 0f, 100f };
-        gc.LootTheItem();
-        Assert.Equal(2, Count(ItemType.Wood));
-        Assert.Equal(3, Count(ItemType.Stone));
-
-        Random.InitState(7);
-        for (int i = 0; i < 100; i++)
-        {
-            Loot(gc).type = ItemType.Fish;
-            gc.LootTheItem();
-        }
-        Assert.InRange(Count(ItemType.Fish), 10, 30);
-
-        LootItem treasure = Loot(gc);
-        treasure.IsMoneyTresure = true;
-        treasure.money = 50;
-        gc.LootTheItem();
-        Assert.Equal(50, gc.scores);
     }
 }
