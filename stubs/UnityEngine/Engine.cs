@@ -11,11 +11,10 @@ namespace UnityEngine;
 
 public static class Host
 {
-    public static float FrameTime { get; set; } = 0.02f;
+    internal const float FrameTime = 0.02f;
     public static List<string> Log { get; } = new();
     public static List<string> OpenedUrls { get; } = new();
     public static bool EchoToConsole { get; set; } = true;
-    public static NetworkReachability InternetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
     public static string ActiveScene => Engine.activeScene;
 
     public static void RegisterScene(string name, Action build) => Engine.scenes[name] = build;
@@ -25,7 +24,6 @@ public static class Host
     // Steps frames until that much scaled game time passed (unscaled time while timeScale is 0).
     public static void RunFor(float seconds)
     {
-        if (FrameTime <= 0f) throw new InvalidOperationException("Host.FrameTime must be positive");
         for (double passed = 0; passed + 1e-6 < seconds;)
         {
             double t0 = Time.now, u0 = Time.unscaledNow;
@@ -126,7 +124,7 @@ internal static class Engine
     {
         if (loading || suppress > 0 || !b.Alive || b.go.isAsset) return;
         bool active = b.go.activeInHierarchy;
-        if (!active) StopCoroutines(b, null);
+        if (!active) StopCoroutines(b);
         if (!b.awoken)
         {
             if (!active) return;
@@ -198,7 +196,7 @@ internal static class Engine
     // A message that returns an IEnumerator runs as a coroutine (e.g. IEnumerator Start).
     internal static void Message(MonoBehaviour b, string name, object arg = null)
     {
-        if (Call(b, name, arg) is IEnumerator e) StartCoroutine(b, e, null);
+        if (Call(b, name, arg) is IEnumerator e) StartCoroutine(b, e);
     }
 
     internal static void Deliver(GameObject receiver, string name, object arg)
@@ -308,7 +306,7 @@ internal static class Engine
             : obj is MonoBehaviour mb ? new List<MonoBehaviour> { mb } : new List<MonoBehaviour>();
         foreach (var b in bs) if (b.onEnabled) { b.onEnabled = false; Message(b, "OnDisable"); }
         foreach (var b in bs) if (b.awoken) Message(b, "OnDestroy");
-        foreach (var b in bs) { StopCoroutines(b, null); invokes.RemoveAll(i => i.owner == (object)b); }
+        foreach (var b in bs) { StopCoroutines(b); invokes.RemoveAll(i => i.owner == (object)b); }
         if (obj is Component c) c.go.components.Remove(c);
         else if (all.Count > 0) { all[0].tr.par?.children.Remove(all[0].tr); all[0].tr.par = null; }
         obj.destroyed = true;
@@ -368,12 +366,12 @@ internal static class Engine
 
     // ---- coroutines ----
 
-    internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine, string method)
+    internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine)
     {
         if (routine == null) throw new ArgumentNullException(nameof(routine));
         if (!b.Alive || b.go.isAsset || !b.go.activeInHierarchy)
         { Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!"); return null; }
-        var c = new Coroutine { owner = b, routine = routine, method = method };
+        var c = new Coroutine { owner = b, routine = routine };
         coroutines.Add(c);
         Advance(c);
         return c;
@@ -391,7 +389,7 @@ internal static class Engine
             case WaitForSeconds w: c.resumeAt = Time.now + w.seconds; break;
             case WaitForEndOfFrame: c.endOfFrame = true; break;
             case Coroutine other: c.child = other; break;
-            case IEnumerator nested: c.child = StartCoroutine(c.owner, nested, null) ?? new Coroutine { done = true }; break;
+            case IEnumerator nested: c.child = StartCoroutine(c.owner, nested) ?? new Coroutine { done = true }; break;
         }
     }
 
@@ -406,9 +404,9 @@ internal static class Engine
         }
     }
 
-    internal static void StopCoroutines(MonoBehaviour b, Func<Coroutine, bool> match)
+    internal static void StopCoroutines(MonoBehaviour b)
     {
-        foreach (var c in coroutines.Where(c => c.owner == (object)b && (match == null || match(c))).ToList()) { c.done = true; coroutines.Remove(c); }
+        foreach (var c in coroutines.Where(c => c.owner == (object)b).ToList()) { c.done = true; coroutines.Remove(c); }
     }
 
     // ---- Invoke / InvokeRepeating, in scaled time ----

@@ -14,15 +14,13 @@ public struct Vector3
     public static Vector3 zero => new(0, 0, 0);
     public static Vector3 one => new(1, 1, 1);
     public static Vector3 forward => new(0, 0, 1);
-    public static Vector3 back => new(0, 0, -1);
     public static Vector3 up => new(0, 1, 0);
     public static Vector3 down => new(0, -1, 0);
     public static Vector3 right => new(1, 0, 0);
-    public static Vector3 left => new(-1, 0, 0);
 
     public float sqrMagnitude => x * x + y * y + z * z;
     public float magnitude => (float)Math.Sqrt(sqrMagnitude);
-    public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+    internal Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -36,17 +34,10 @@ public struct Vector3
     public override int GetHashCode() => HashCode.Combine(x, y, z);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 
-    public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-    public static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-    public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
+    internal static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+    internal static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+    internal static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-    public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-    {
-        var d = target - current;
-        float m = d.magnitude;
-        return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-    }
     public static float Angle(Vector3 from, Vector3 to)
     {
         float den = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
@@ -61,7 +52,6 @@ public struct Vector2
 {
     public float x, y;
     public Vector2(float x, float y) { this.x = x; this.y = y; }
-    public static Vector2 zero => new(0, 0);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
 }
 
@@ -88,18 +78,13 @@ public struct Quaternion
     public override int GetHashCode() => HashCode.Combine(x, y, z, w);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
 
-    public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-    public static Quaternion Inverse(Quaternion q)
+    static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+    internal static Quaternion Inverse(Quaternion q)
     {
         float n = Dot(q, q);
         return n > 0f ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : identity;
     }
-    public static float Angle(Quaternion a, Quaternion b)
-    {
-        float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-        return d > 1f - 1e-6f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-    }
-    public static Quaternion AngleAxis(float angle, Vector3 axis)
+    internal static Quaternion AngleAxis(float angle, Vector3 axis)
     {
         axis = axis.normalized;
         if (axis.sqrMagnitude == 0f) return identity;
@@ -158,7 +143,7 @@ public struct Quaternion
         return AngleAxis((float)Math.Atan2(Vector3.Dot(Vector3.Cross(u0, u), f), Vector3.Dot(u0, u)) * Mathf.Rad2Deg, f) * q;
     }
 
-    public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+    static Quaternion Lerp(Quaternion a, Quaternion b, float t)
     {
         t = Mathf.Clamp01(t);
         if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
@@ -178,31 +163,17 @@ public struct Quaternion
 
 public static class Mathf
 {
-    public const float PI = (float)Math.PI;
     public const float Infinity = float.PositiveInfinity;
-    public const float Deg2Rad = PI / 180f;
-    public const float Rad2Deg = 180f / PI;
-    public static readonly float Epsilon = float.Epsilon;
+    public const float Deg2Rad = (float)Math.PI / 180f;
+    internal const float Rad2Deg = 180f / (float)Math.PI;
 
     public static float Sin(float f) => (float)Math.Sin(f);
-    public static float Cos(float f) => (float)Math.Cos(f);
     public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static float Abs(float f) => Math.Abs(f);
     public static int Abs(int v) => Math.Abs(v);
-    public static float Min(float a, float b) => a < b ? a : b;
-    public static int Min(int a, int b) => a < b ? a : b;
-    public static float Max(float a, float b) => a > b ? a : b;
-    public static int Max(int a, int b) => a > b ? a : b;
-    public static float Round(float f) => (float)Math.Round(f);
-    public static int RoundToInt(float f) => (int)Math.Round(f);
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
-    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
     public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
-    public static float Clamp01(float v) => Clamp(v, 0f, 1f);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-    public static bool Approximately(float a, float b) =>
-        Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
+    internal static float Clamp01(float v) => Clamp(v, 0f, 1f);
 }
 
 public static class Random
@@ -211,7 +182,7 @@ public static class Random
     public static void InitState(int seed) => rng = new System.Random(seed);
     public static int Range(int minInclusive, int maxExclusive) => maxExclusive > minInclusive ? rng.Next(minInclusive, maxExclusive) : minInclusive;
     public static float Range(float minInclusive, float maxInclusive) => minInclusive + value * (maxInclusive - minInclusive);
-    public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
+    static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
 }
 
 public struct Color
@@ -220,13 +191,9 @@ public struct Color
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
     public Color(float r, float g, float b) : this(r, g, b, 1f) { }
     public static Color white => new(1, 1, 1);
-    public static Color black => new(0, 0, 0);
     public static Color red => new(1, 0, 0);
-    public static Color green => new(0, 1, 0);
-    public static Color yellow => new(1f, 0.92156863f, 0.015686275f);
     public static Color grey => new(0.5f, 0.5f, 0.5f);
     public static Color gray => grey;
-    public static Color clear => new(0, 0, 0, 0);
     public static bool operator ==(Color x, Color y) => Math.Abs(x.r - y.r) + Math.Abs(x.g - y.g) + Math.Abs(x.b - y.b) + Math.Abs(x.a - y.a) < 1e-5f;
     public static bool operator !=(Color x, Color y) => !(x == y);
     public override bool Equals(object o) => o is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
@@ -237,7 +204,6 @@ public struct Color
 public struct LayerMask
 {
     int mask;
-    public int value { get => mask; set => mask = value; }
     public static implicit operator int(LayerMask m) => m.mask;
     public static implicit operator LayerMask(int v) => new LayerMask { mask = v };
 
@@ -255,15 +221,13 @@ public struct Ray
 public struct RaycastHit
 {
     public Vector3 point { get; set; }
-    public float distance { get; set; }
+    internal float distance { get; set; }
     public Collider collider { get; set; }
-    public Transform transform => collider != null ? collider.transform : null;
     public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 }
 
 // Ray casts test the enabled colliders of active scene objects as axis-aligned boxes centred on
-// the transform's position with the size of its lossy scale (a BoxCollider's center and size scale
-// that box); a ray starting inside a box does not hit it.
+// the transform's position with the size of its lossy scale; a ray starting inside a box does not hit it.
 public static class Physics
 {
     public const int DefaultRaycastLayers = ~(1 << 2);
@@ -290,9 +254,7 @@ public static class Physics
             foreach (var c in g.components)
             {
                 if (!(c is Collider col) || !col.enabled) continue;
-                var box = col as BoxCollider;
-                var ctr = box != null ? g.tr.TransformPoint(box.center) : g.tr.position;
-                var sc = box != null ? Vector3.Scale(g.tr.lossyScale, box.size) : g.tr.lossyScale;
+                Vector3 ctr = g.tr.position, sc = g.tr.lossyScale;
                 float tmin = 0f, tmax = float.PositiveInfinity; bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)
                 {

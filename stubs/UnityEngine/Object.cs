@@ -18,7 +18,6 @@ public class Object
     internal virtual string GetName() => objName;
     internal virtual void SetName(string v) => objName = v ?? "";
     internal virtual bool Alive => !destroyed;
-    public int GetInstanceID() => id;
 
     public override string ToString() => Alive ? name + " (" + GetType().FullName + ")" : "null";
     public override bool Equals(object o) => o is Object b ? this == b : o == null && !Alive;
@@ -43,11 +42,8 @@ public class Object
 
     // Carried out at the end of the frame (after t seconds of game time).
     public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
-    public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
     public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, false, null, null);
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object =>
-        (T)Engine.Instantiate(original, parent, worldPositionStays, null, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object =>
         (T)Engine.Instantiate(original, parent, false, position, rotation);
 
@@ -72,11 +68,9 @@ public class Component : Object
     public bool CompareTag(string tag) => go.CompareTag(tag);
     public T GetComponent<T>() => go.GetComponent<T>();
     public Component GetComponent(Type type) => go.GetComponent(type);
-    public T[] GetComponents<T>() => go.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
-    public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
 }
 
 public class Behaviour : Component
@@ -94,19 +88,10 @@ public class MonoBehaviour : Behaviour
 {
     internal bool awoken, started, onEnabled;
 
-    public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-    public Coroutine StartCoroutine(string methodName, object value = null) =>
-        Engine.Call(this, methodName, value) is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
-    public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
-    public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-    public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.method == methodName);
-    public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
+    public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
-    public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
     public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-    public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == (object)this);
     public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-    public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == (object)this && i.method == methodName);
 
     public static void print(object message) => Debug.Log(message);
 }
@@ -129,7 +114,6 @@ public sealed class GameObject : Object
     public string tag { get; set; } = "Untagged";
     public int layer { get; set; }
     public Transform transform => tr;
-    public GameObject gameObject => this;
     public bool activeSelf => activeFlag;
     public bool activeInHierarchy => activeFlag && (tr.par == null || tr.par.go.activeInHierarchy);
 
@@ -146,7 +130,6 @@ public sealed class GameObject : Object
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
     public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-    public T[] GetComponents<T>() => components.OfType<T>().ToArray();
     // Inactive objects are skipped unless includeInactive.
     public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
     public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -168,18 +151,8 @@ public sealed class GameObject : Object
         return default;
     }
 
-    // Calls the method on every MonoBehaviour of this object (nothing on inactive objects).
-    public void SendMessage(string methodName, object value = null)
-    {
-        if (!activeInHierarchy) return;
-        var receivers = components.OfType<MonoBehaviour>().Where(mb => Engine.Lookup(mb.GetType(), methodName, value != null) != null).ToList();
-        if (receivers.Count == 0) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        foreach (var mb in receivers) Engine.Message(mb, methodName, value);
-    }
-
     // Active scene objects only.
     public static GameObject Find(string name) => Engine.scene.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-    public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     public static GameObject FindGameObjectWithTag(string tag) => Engine.scene.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
     public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.scene.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 }
@@ -195,7 +168,6 @@ public sealed class Coroutine : YieldInstruction
 {
     internal MonoBehaviour owner;
     internal IEnumerator routine;
-    internal string method;
     internal bool done, endOfFrame;
     internal int frame;
     internal double resumeAt;

@@ -72,13 +72,7 @@ public static class Debug
     static string Text(object m) => m == null ? "Null" : m.ToString();
 }
 
-public enum KeyCode
-{
-    None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-    Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-    BackQuote = 96,
-    A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
-}
+public enum KeyCode { A = 97, B = 98, D = 100, P = 112, Q = 113, T = 116 }
 
 // A key the host pressed (Host.PressKey) is down during the next frame only.
 public static class Input
@@ -91,7 +85,7 @@ public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, 
 
 public static class Application
 {
-    public static NetworkReachability internetReachability => Host.InternetReachability;
+    public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
     public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); Host.OpenedUrls.Add(url); }
     public static void LoadLevel(string name) => Engine.RequestScene(name);
 }

@@ -14,7 +14,6 @@ public class Transform : Component
     internal Transform() { }
 
     public Vector3 localPosition { get => lp; set => lp = value; }
-    public Quaternion localRotation { get => lr; set => lr = value; }
     public Vector3 localScale { get => ls; set => ls = value; }
     public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 
@@ -29,15 +28,12 @@ public class Transform : Component
         set => lr = par == null ? value : Quaternion.Inverse(par.rotation) * value;
     }
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-    public Vector3 lossyScale => par == null ? ls : Vector3.Scale(par.lossyScale, ls);
+    internal Vector3 lossyScale => par == null ? ls : Vector3.Scale(par.lossyScale, ls);
     public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
 
     public Transform parent { get => par; set => SetParent(value, true); }
     public void SetParent(Transform p) => SetParent(p, true);
     public void SetParent(Transform p, bool worldPositionStays) => Engine.SetParent(this, p, worldPositionStays);
-    public Transform root { get { var t = this; while (t.par != null) t = t.par; return t; } }
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
 
@@ -63,17 +59,15 @@ public class Transform : Component
         if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
     }
 
-    public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
     public void Rotate(Vector3 axis, float angle) => lr = lr * Quaternion.AngleAxis(angle, axis);
     public void Translate(Vector3 translation) => position += rotation * translation;
 
-    public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-    public Vector3 TransformPoint(Vector3 p)
+    internal Vector3 TransformPoint(Vector3 p)
     {
         var q = lr * Vector3.Scale(ls, p) + lp;
         return par == null ? q : par.TransformPoint(q);
     }
-    public Vector3 InverseTransformPoint(Vector3 p)
+    internal Vector3 InverseTransformPoint(Vector3 p)
     {
         var q = Quaternion.Inverse(lr) * ((par == null ? p : par.InverseTransformPoint(p)) - lp);
         return new(Div(q.x, ls.x), Div(q.y, ls.y), Div(q.z, ls.z));

@@ -23,23 +23,13 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
-        public static ColorBlock defaultColorBlock => new ColorBlock
-        {
-            normalColor = Color.white,
-            highlightedColor = new Color(0.96f, 0.96f, 0.96f),
-            pressedColor = new Color(0.78f, 0.78f, 0.78f),
-            disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f),
-            colorMultiplier = 1f,
-            fadeDuration = 0.1f
-        };
+        public Color normalColor, highlightedColor;
     }
 
     public class Selectable : Behaviour
     {
         public bool interactable = true;
-        public ColorBlock colors = ColorBlock.defaultColorBlock;
+        public ColorBlock colors;
     }
 
     public class Button : Selectable { }
@@ -49,7 +39,6 @@ namespace UnityEngine.UI
     public class CanvasGroup : Behaviour
     {
         public bool blocksRaycasts = true;
-        public float alpha = 1f;
     }
 }
 
@@ -83,16 +72,9 @@ namespace UnityEngine.AI
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        internal Scene(string name) { this.name = name; }
-        public string name { get; }
-    }
-
     // The scene is replaced at the end of the frame (Host.LoadScene does it at once).
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
-        public static Scene GetActiveScene() => new(Engine.activeScene);
     }
 }
