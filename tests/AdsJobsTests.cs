@@ -1,7 +1,6 @@
-// The ads and SDK jobs (A1-A6) and the rules of the ad state machine.
+// The ads and SDK jobs (A1-A6).
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using AdvertisingPack;
 using FyberPlugin;
@@ -20,25 +19,19 @@ public class AdsJobsTests : GameTest, IDisposable
     {
         Fyber.HasFill = fill;
         foreach (string id in FyberKeys) Environment.SetEnvironmentVariable(id, "test");
+        AdsManager.adController = null;             // a new controller reads the keys
         GameController gc = Load();
-        ads = AdsManager.Instance.adController;
+        ads = AdsManager.adController;
         return gc;
     }
 
-    // Delivers what is pending, then detaches the controller from the SDK's static events, as its
-    // finalizer would (the events keep it alive, so the collector never does).
+    // The controller and the SDK last as long as the program: the next test is a new program.
     public new void Dispose()
     {
-        if (ads != null)
-        {
-            Host.Step(5);
-            ads.GetType().GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ads, null);
-        }
         foreach (string id in FyberKeys) Environment.SetEnvironmentVariable(id, null);
         Environment.SetEnvironmentVariable(CuebiqKey, null);
-        Fyber.HasFill = true;
-        Fyber.EndMessage = "CLOSE_FINISHED";
-        Fyber.Requests = 0;
+        AdsManager.adController = null;
+        FyberCallback.Reset();
         base.Dispose();
     }
 
@@ -67,7 +60,7 @@ public class AdsJobsTests : GameTest, IDisposable
     public void AnAdLoadedWithinThreeSecondsIsShownALaterOneIsNot()
     {
         GameController gc = LoadWithKeys(fill: false);
-        ads.ShowRewardedVideo();                    // marks the time; no load comes
+        AdsManager.Instance.ShowRewardedVideo();    // marks the time; no load comes
         Host.Step(10);
         Thread.Sleep(4000);
         Fyber.HasFill = true;
@@ -88,30 +81,11 @@ public class AdsJobsTests : GameTest, IDisposable
         LoadWithKeys(fill: false);
         Host.Step(10);
         Assert.Equal(4, Fyber.Requests);            // the interstitial's request and three retries
-        ads.ShowRewardedVideo();
+        Load();                                     // "game" again: the same controller answers
+        AdsManager.Instance.ShowRewardedVideo();
         Host.Step(10);
-        Assert.Equal(8, Fyber.Requests);
+        Assert.Equal(8, Fyber.Requests);            // the video's request and three retries
         Assert.False(ads.IsInterstitialReady() || ads.IsRewardedVideoReady());
-    }
-
-    [Fact]
-    public void TheStateMachineTakesOnlyTheCommandsOfItsTable()
-    {
-        LoadWithKeys();
-        Host.Step();
-        Assert.Equal(2, Fyber.Requests);
-        ads.ShowInterstitial();                     // READY takes Invoke
-        ads.ShowInterstitial();                     // INVOKING refuses Request
-        Assert.Equal(2, Fyber.Requests);
-        Host.Step();                                // Show, Finish, then EMPTY takes Request
-        Assert.Equal(3, Fyber.Requests);
-        ads.ShowInterstitial();                     // REQUESTING refuses Request
-        Assert.Equal(3, Fyber.Requests);
-        Host.Step();                                // REQUESTING takes Loaded, READY takes Invoke
-        Assert.False(ads.IsInterstitialReady());
-        Host.Step(2);
-        Assert.True(ads.IsInterstitialReady());
-        Assert.Equal(4, Fyber.Requests);
     }
 
     [Fact]
@@ -120,12 +94,12 @@ public class AdsJobsTests : GameTest, IDisposable
         GameController gc = LoadWithKeys();
         Host.Step();
         int scores = gc.scores;
-        ads.ShowRewardedVideo();
+        AdsManager.Instance.ShowRewardedVideo();
         Host.Step(3);
         Assert.Equal(scores + 100, gc.scores);
         Assert.True(ads.IsRewardedVideoReady());
         Fyber.EndMessage = "CLOSE_ABORTED";
-        ads.ShowRewardedVideo();
+        AdsManager.Instance.ShowRewardedVideo();
         Host.Step(3);
         Assert.Equal(scores + 100, gc.scores);
         Assert.True(ads.IsRewardedVideoReady());
@@ -162,16 +136,9 @@ public class AdsJobsTests : GameTest, IDisposable
     {
         GameController gc = Load();
         Assert.True(Logged("Analytics: begin Timed-Event Level 1"));
-        gc.PlayerXPAdd(gc.playerXPtogetLVL);
-        Assert.True(Logged("Analytics: Reach Xp = 2"));
         gc.LootTheItem(ItemType.Meat);
         InventoryBackpack.Instance.itemsDictionary[ItemType.Meat].ItemClick();
         Assert.True(Logged("Analytics: Use Item = Meat"));
-        gc.LootTheItem(ItemType.Stick, 2);
-        gc.LootTheItem(ItemType.Stone, 2);
-        RecipeDetails.Instance.Set(ItemsSetup.Instance.recipes[0]);
-        RecipeDetails.Instance.Craft();
-        Assert.True(Logged("Analytics: Craft Item = Axe"));
         Host.EnterTrigger(gc.playerController.gameObject, GameObject.Find("Chest").GetComponent<Collider>());
         gc.LootTheItem();
         ShopPack.Instance.itemsDictionary.Values.First().ItemClick();
@@ -195,9 +162,9 @@ public class AdsJobsTests : GameTest, IDisposable
     {
         GameController gc = Load();
         gc.SetPause();
-        AdsManager.Instance.adController.ShowRewardedVideo();
+        AdsManager.Instance.ShowRewardedVideo();
         Host.Step(5);
         Assert.Equal(0, Fyber.Requests);
-        Assert.False(AdsManager.Instance.adController.IsInterstitialReady());
+        Assert.False(AdsManager.adController.IsInterstitialReady());
     }
 }

@@ -1,6 +1,7 @@
 /*
- * The seconds configured for each ad placement, read from AdsConfig.json beside the program:
- * "interstitial" holds the delays between ads, "rewarded" the rewards' values.
+ * The figures configured for each ad placement, read from AdsConfig.json beside the program:
+ * "interstitial" holds each placement's seconds between ads, "rewarded" the amount that each reward
+ * adds to the scores (not seconds, though GetDelayBetweenLastAd reads it too).
  */
 using System;
 using System.Globalization;

@@ -1,6 +1,7 @@
 /*
- * Creates the ad network and shows an interstitial for a placement while the game scene is shown
- * (not the shop) and the placement's delay has passed since the last ad.
+ * Creates the ad network once for the program and points it at the AdsManager of the scene loaded
+ * last. Shows an interstitial for a placement while the game scene is shown (not the shop) and the
+ * placement's delay has passed since the last ad; a rewarded video whenever a button asks for one.
  */
 using AdvertisingPack;
 using UnityEngine;
@@ -20,15 +21,18 @@ public class AdsManager : MonoBehaviour
 		}
 	}
 
-	public BaseAdController adController;
+	public static BaseAdController adController;
 	private bool isGameScene = true;
 	private float lastAdTime = float.NegativeInfinity;
 
 	void Awake()
 	{
-		adController = new FyberController();
+		if (adController == null)
+		{
+			adController = new FyberController();
+			adController.Init();
+		}
 		adController.manager = this;
-		adController.Init();
 	}
 
 	public void SetGameSceneFlag(bool on)
@@ -42,6 +46,11 @@ public class AdsManager : MonoBehaviour
 		{
 			adController.ShowInterstitial();
 		}
+	}
+
+	public void ShowRewardedVideo()
+	{
+		adController.ShowRewardedVideo();
 	}
 
 	public void OnAdShown()

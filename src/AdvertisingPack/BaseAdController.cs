@@ -1,6 +1,6 @@
 /*
  * An ad network behind AdsManager: Init, the two shows and their readiness. The On... notifications
- * that a network calls reach the AdsManager that created it.
+ * that a network calls reach its manager, the AdsManager of the scene loaded last.
  */
 namespace AdvertisingPack
 {

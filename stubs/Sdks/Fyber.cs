@@ -87,6 +87,15 @@ namespace FyberPlugin
         private static readonly Queue<Action> pending = new Queue<Action>();
         private static Dispatcher dispatcher;
 
+        // Tests run many programs in one process: each starts with a new SDK (default answers, no
+        // requests counted, no handlers attached, nothing pending).
+        public static void Reset()
+        {
+            Fyber.HasFill = true; Fyber.EndMessage = "CLOSE_FINISHED"; Fyber.Requests = 0;
+            AdStarted = null; AdFinished = null; AdAvailable = null; AdNotAvailable = null; RequestFail = null; NativeError = null;
+            pending.Clear();
+        }
+
         internal static void Later(Action callback)
         {
             pending.Enqueue(callback);
