@@ -348,7 +348,8 @@ public static class Scenes
         BuildWorld(gc, water);
     }
 
-    // The island: loot, a box, a bot spawn point, rain, a rope between two levels and a map part.
+    // The island: loot, a box, a bot spawn point, rain, a rope between two levels, a rope site and a
+    // map part.
     static void BuildWorld(GameController gc, GameObject water)
     {
         GameObject ground = Make("Ground");
@@ -398,6 +399,21 @@ public static class Scenes
         travelRope.upperPosition.transform.position = new Vector3(0, 50, 20);
         travelRope.lowerPosition = Make("RopeBottom", rope);
         travelRope.lowerPosition.transform.position = new Vector3(0, 2, 20);
+        // A trigger around each anchor (Rope1 sits at the origin): the player enters one on arriving
+        // and leaves it on setting off, so the button shown is always the one for that end.
+        foreach (GameObject end in new[] { travelRope.upperPosition, travelRope.lowerPosition })
+        {
+            BoxCollider trigger = rope.AddComponent<BoxCollider>();
+            trigger.isTrigger = true;
+            trigger.center = end.transform.position;
+            trigger.size = new Vector3(4, 4, 4);
+        }
+
+        GameObject rock = Make("TravelRock1");
+        rock.transform.position = new Vector3(10, 1, -10);
+        rock.AddComponent<BoxCollider>().isTrigger = true;
+        Make("Rope", rock, false);
+        rock.AddComponent<TravelRock>();
 
         GameObject map = Make("Map", GameObject.Find("Canvas"), false);
         GameObject mapPart = Make("MapPart1", map);
@@ -408,7 +424,8 @@ public static class Scenes
         part.mapa = map;
         part.partmapa = mapPart;
         part.coin = part.gameObject.AddComponent<AudioSource>();
-        gc.PMapa = new[] { part.gameObject };
+        gc.PMapa = new[] { mapPart };
+        map.AddComponent<TravelRockMap>().icons = new[] { AddImage(rock.name, map).gameObject }; // named as its rock
         Add<MapaPosition>("PlayerOnMap", map);
     }
 }

@@ -189,6 +189,22 @@ public class GameController : MonoBehaviour
         bbed.Sleeeep();
     }
 
+    public void BtnRope()
+    {
+        travelRockInRange.GetComponent<TravelRock> ().SetupRope ();
+        btnRope.SetActive (false);
+    }
+
+    //Кнопки вверх (false) и вниз (true) по верёвке
+    public void BtnRopeTravel(bool toDown)
+    {
+        if (!isClimb)
+        {
+            isClimb = true;
+            travelRopeInRange.GetComponent<TravelRope> ().Travel (toDown);
+        }
+    }
+
     public void PlayerXPAdd(int x)
     {
         playerXP += x;

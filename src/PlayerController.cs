@@ -103,6 +103,17 @@ public class PlayerController : MonoBehaviour {
             GameController.Instance.canCook = true;
             GameController.Instance.CookButton.SetActive (true);
         }
+        if (Coll.CompareTag ("TravelRope")) {
+            TravelRope rope = Coll.GetComponent<TravelRope> ();
+            bool atTop = Vector3.Distance (transform.position, rope.upperPosition.transform.position) < Vector3.Distance (transform.position, rope.lowerPosition.transform.position);
+            GameController.Instance.travelRopeInRange = Coll;
+            GameController.Instance.btnRopeDown.SetActive (atTop);
+            GameController.Instance.btnRopeUp.SetActive (!atTop);
+        }
+        if (Coll.CompareTag ("TravelRock")) {
+            GameController.Instance.travelRockInRange = Coll;
+            GameController.Instance.btnRope.SetActive (!Coll.GetComponent<TravelRock> ().HaveRope ());
+        }
     }
 
     public void OnTriggerExit (Collider Coll) {
@@ -115,6 +126,15 @@ public class PlayerController : MonoBehaviour {
         if (Coll.CompareTag ("Campfire")) {
             GameController.Instance.canCook = false;
             GameController.Instance.CookButton.SetActive (false);
+        }
+        if (Coll.CompareTag ("TravelRope")) {
+            GameController.Instance.travelRopeInRange = null;
+            GameController.Instance.btnRopeDown.SetActive (false);
+            GameController.Instance.btnRopeUp.SetActive (false);
+        }
+        if (Coll.CompareTag ("TravelRock")) {
+            GameController.Instance.travelRockInRange = null;
+            GameController.Instance.btnRope.SetActive (false);
         }
     }
 

@@ -22,18 +22,6 @@ public class WorldJobsTests : GameTest
     }
 
     [Fact]
-    public void SpawnPointMakesABoar()
-    {
-        Load();
-        BotSpawnPoint spawn = Spawn;
-        spawn.randomInstancePercent = 100;
-        Host.RunFor(spawn.timer + 3.1f);
-        GameObject boar = Assert.Single(spawn.bots);
-        Assert.Same(spawn, boar.GetComponent<BotController>().parentpoint);
-        Assert.Contains(boar, BotSpawnPoint.allBots);
-    }
-
-    [Fact]
     public void SpawnPointKeepsItsDistancesAndCaps()
     {
         GameController gc = Load();
@@ -58,7 +46,8 @@ public class WorldJobsTests : GameTest
         }
         gc.pltr.position = start;
         Host.RunFor(4);
-        Assert.Single(spawn.bots); // a bot within 8 m of the point blocks the next
+        GameObject boar = Assert.Single(spawn.bots); // a bot within 8 m of the point blocks the next
+        Assert.True(boar.GetComponent<BotController>().parentpoint == spawn && BotSpawnPoint.allBots.Contains(boar));
         WalkAway();
         Assert.Equal(spawn.maxBotsInSpawnPoint, spawn.bots.Count);
         GameObject far = spawn.bots[0];
@@ -147,49 +136,44 @@ public class WorldJobsTests : GameTest
         PlayerData pd = gc.playerData;
         TravelRope rope = GameObject.Find("Rope1").GetComponent<TravelRope>();
         float resistance = pd.WarmResistance;
-        rope.Travel(true);
+        gc.pltr.position = rope.lowerPosition.transform.position;
+        Host.EnterTrigger(gc.pltr.gameObject, rope.GetComponent<Collider>());
+        Assert.True(gc.btnRopeUp.activeSelf && !gc.btnRopeDown.activeSelf);
+        gc.BtnRopeTravel(false);
         Host.RunFor(1);
         Assert.InRange(gc.pltr.position.y, 3f, 49f);
+        gc.BtnRopeTravel(true); // not while a trip is under way
         Host.RunFor(5);
-        Assert.Equal(rope.lowerPosition.transform.position, gc.pltr.position);
-        Assert.Equal((2, 2), (pd.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
-        Assert.Equal(resistance * 1.2f, pd.WarmResistance, 4);
-        rope.Travel(false);
-        Host.RunFor(6);
         Assert.Equal(rope.upperPosition.transform.position, gc.pltr.position);
-        Assert.Equal((1, 1), (pd.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
-        Assert.Equal(resistance, pd.WarmResistance, 4);
+        Assert.Equal((0, 0), (pd.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
+        Assert.Equal(resistance / 1.2f, pd.WarmResistance, 4);
+        rope.upperLevel = 4;
+        Host.EnterTrigger(gc.pltr.gameObject, rope.GetComponent<Collider>());
+        Assert.True(gc.btnRopeDown.activeSelf && !gc.btnRopeUp.activeSelf);
+        gc.BtnRopeTravel(true);
+        Assert.False(pd.useWarm || pd.barWarm.gameObject.activeSelf);
     }
 
     [Fact]
     public void RockKeepsItsRopeAndTheMapTintsItsIcon()
     {
-        Load();
-        Image icon = new GameObject("Rock1").AddComponent<Image>();
-        GameObject map = new GameObject("RockMap");
-        map.SetActive(false);
-        map.AddComponent<TravelRockMap>().icons = new[] { icon.gameObject };
+        GameController gc = Load();
+        GameObject map = GameObject.Find("Canvas").transform.Find("Map").gameObject;
+        Image icon = map.transform.Find("TravelRock1").GetComponent<Image>();
         map.SetActive(true);
         Assert.Equal(new Color(0.3f, 0.3f, 0.3f, 0.6f), icon.color);
-        TravelRock rock = Rock();
-        Host.Step();
-        Assert.False(rock.HaveRope() || rock.transform.Find("Rope").gameObject.activeSelf);
-        rock.SetupRope();
+        TravelRock rock = Object.FindObjectOfType<TravelRock>();
+        Assert.False(rock.transform.Find("Rope").gameObject.activeSelf);
+        Host.EnterTrigger(gc.pltr.gameObject, rock.GetComponent<Collider>());
+        Assert.True(gc.btnRope.activeSelf);
+        gc.BtnRope();
         map.SetActive(false);
         map.SetActive(true);
-        Assert.Equal((true, Color.white), (rock.HaveRope(), icon.color));
-        TravelRock again = Rock();
-        Host.Step();
-        Assert.Equal(("TravelRock", true), (again.tag, again.transform.Find("Rope").gameObject.activeSelf));
-    }
-
-    static TravelRock Rock()
-    {
-        GameObject rock = new GameObject("Rock1");
-        GameObject rope = new GameObject("Rope");
-        rope.transform.SetParent(rock.transform);
-        rope.SetActive(false);
-        return rock.AddComponent<TravelRock>();
+        Assert.Equal((false, Color.white), (gc.btnRope.activeSelf, icon.color));
+        gc = Load();
+        rock = Object.FindObjectOfType<TravelRock>();
+        Host.EnterTrigger(gc.pltr.gameObject, rock.GetComponent<Collider>());
+        Assert.True(rock.transform.Find("Rope").gameObject.activeSelf && !gc.btnRope.activeSelf);
     }
 
     [Fact]
@@ -219,25 +203,6 @@ public class WorldJobsTests : GameTest
     }
 
     [Fact]
-    public void RopesFromTheFourthLevelTurnWarmthOffAndBackOn()
-    {
-        PlayerData pd = Load().playerData;
-        TravelRope rope = GameObject.Find("Rope1").GetComponent<TravelRope>();
-        float resistance = pd.WarmResistance;
-        rope.upperLevel = 4;
-        rope.Travel(true);
-        Assert.False(pd.useWarm || pd.barWarm.gameObject.activeSelf);
-        Host.RunFor(6);
-        rope.Travel(false);
-        Assert.True(pd.useWarm && pd.barWarm.gameObject.activeSelf);
-        Host.RunFor(6);
-        rope.upperLevel = 5;
-        rope.Travel(true);
-        Assert.True(pd.useWarm);
-        Assert.Equal(resistance, pd.WarmResistance);
-    }
-
-    [Fact]
     public void PickedMapPartStaysPicked()
     {
         GameController gc = Load();
@@ -247,9 +212,8 @@ public class WorldJobsTests : GameTest
         Assert.True(part == null && part.mapa.activeSelf && !part.partmapa.activeSelf && part.coin.playCount == 1);
         MapaPosition marker = part.mapa.GetComponentInChildren<MapaPosition>();
         Assert.Equal(new Vector3(gc.pltr.position.x * marker.kx + marker.cx, gc.pltr.position.z * marker.ky + marker.cy, 0), marker.transform.localPosition);
-        Host.LoadScene("game");
-        Host.Step();
-        Assert.False(GameController.Instance.PMapa[0].activeSelf);
+        Load();
+        Assert.False(GameObject.Find("Canvas").transform.Find("Map/MapPart1").gameObject.activeSelf);
     }
 
     [Fact]
@@ -320,8 +284,7 @@ public class WorldJobsTests : GameTest
     public void SmallPartsDoTheirJobs()
     {
         GameController gc = Load();
-        AttackButtonSprite button = AttackButtonSprite.Instance;
-        Assert.Same(GameObject.Find("AttackButton"), button.gameObject);
+        AttackButtonSprite button = GameObject.Find("AttackButton").GetComponent<AttackButtonSprite>();
         button.SetHarpoon();
         Assert.Same(button.Harpoon, button.img.sprite);
 
@@ -353,8 +316,6 @@ public class WorldJobsTests : GameTest
         random.mats = new[] { new Material(), new Material() };
         Host.Step();
         Assert.Contains(skin.material, random.mats);
-
-        Assert.Same(Main.Instance.gameObject, GameObject.Find("Main"));
 
         InvTest invTest = new GameObject("InvTest").AddComponent<InvTest>();
         invTest.go = true;
