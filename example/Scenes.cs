@@ -66,7 +66,8 @@ public static class Scenes
         {
             myDoors.Doors[i] = Make("Door" + i, building);
             myDoors.Doors[i].transform.localPosition = Quaternion.Euler(0, 90 * i, 0) * new Vector3(0, 0, 2);
-            myDoors.Doors[i].transform.localEulerAngles = new Vector3(0, 90 * i, 0);
+            // Turned against its place, so a module built on any door lies outside the one it is built on.
+            myDoors.Doors[i].transform.localEulerAngles = new Vector3(0, -90 * i, 0);
         }
         return building;
     }
@@ -346,6 +347,25 @@ public static class Scenes
         Add<CheatConsole>("CheatConsole");
 
         BuildWorld(gc, water);
+        BuildBase();
+    }
+
+    // An underwater base module with one door: the inside and outside triggers under the door, and the
+    // builders' anchor under the module at the door, turned so that new modules go outward.
+    static void BuildBase()
+    {
+        GameObject module = Object.Instantiate(BuildingPrefab("BaseModule", 4), new Vector3(0, -20, 30), Quaternion.identity);
+        GameObject door = module.GetComponent<MyDoors>().Doors[0];
+        foreach (bool isExternal in new[] { false, true })
+        {
+            FPS_DoorTrigger trigger = Add<FPS_DoorTrigger>(isExternal ? "Outside" : "Inside", door);
+            trigger.isExternal = isExternal;
+            trigger.transform.localPosition = new Vector3(0, 0, isExternal ? 1 : -1);
+            trigger.gameObject.AddComponent<BoxCollider>();
+        }
+        Transform anchor = Add<DoorExitDirection>("ExitDirection", module).transform;
+        anchor.localPosition = door.transform.localPosition;
+        anchor.localEulerAngles = new Vector3(0, 180, 0);
     }
 
     // The island: loot, a box, a bot spawn point, rain, a rope between two levels and a map part.

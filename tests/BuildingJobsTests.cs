@@ -11,33 +11,16 @@ public class BuildingJobsTests : GameTest, IDisposable
     FPS_DoorTrigger inside, outside;
     Transform exitDirection;
 
-    // Loads "game" with a base module under the sea, its door as a prefab makes it: the inside and
-    // outside triggers under the door, and the DoorExitDirection (facing out) under the module.
+    // Loads "game" and takes the scene's base module door: its inside and outside triggers and the anchor.
     void LoadWithDoor()
     {
         gc = Load();
-        GameObject module = UnityEngine.Object.Instantiate(ItemsSetup.Instance.itemsDictionary[ItemType.BRoof].prefab, new Vector3(0, -20, 30), Quaternion.identity);
-        GameObject door = module.GetComponent<MyDoors>().Doors[0];
-        inside = Trigger(door, false, -1);
-        outside = Trigger(door, true, 1);
-        exitDirection = new GameObject("ExitDirection").AddComponent<DoorExitDirection>().transform;
-        exitDirection.SetParent(module.transform, false);
-        exitDirection.localPosition = door.transform.localPosition;
-        exitDirection.localEulerAngles = new Vector3(0, 180, 0);
-        Host.Step();
+        exitDirection = UnityEngine.Object.FindObjectOfType<DoorExitDirection>().transform;
+        FPS_DoorTrigger[] triggers = exitDirection.parent.GetComponentsInChildren<FPS_DoorTrigger>();
+        inside = triggers[0];
+        outside = triggers[1];
         near = FPS_nearDoor.Instance;
         player = gc.pltr.GetComponent<Collider>();
-    }
-
-    static FPS_DoorTrigger Trigger(GameObject door, bool isExternal, float z)
-    {
-        GameObject trigger = new GameObject(isExternal ? "Outside" : "Inside");
-        trigger.transform.SetParent(door.transform, false);
-        trigger.transform.localPosition = new Vector3(0, 0, z);
-        trigger.AddComponent<BoxCollider>();
-        FPS_DoorTrigger doorTrigger = trigger.AddComponent<FPS_DoorTrigger>();
-        doorTrigger.isExternal = isExternal;
-        return doorTrigger;
     }
 
     // The player leaves the door before the scene goes: a trigger that goes with the player in it
@@ -154,13 +137,21 @@ public class BuildingJobsTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void ModuleDoorLandsOnTheSourceAndTheDoorsWrap()
+    public void ModuleDoorLandsOnTheSourceOutsideTheBaseAndTheDoorsWrap()
     {
         LoadWithDoor();
         BuildingMode();
-        Assert.True(Press(KeyCode.B).GetComponent<MyDoors>().Doors[0].transform.position == exitDirection.position);
-        Assert.True(Press(KeyCode.A).GetComponent<MyDoors>().Doors[3].transform.position == exitDirection.position);
-        Assert.True(Press(KeyCode.D).GetComponent<MyDoors>().Doors[0].transform.position == exitDirection.position);
+        OnTheDoorOutside(Press(KeyCode.B), 0);
+        OnTheDoorOutside(Press(KeyCode.A), 3);
+        OnTheDoorOutside(Press(KeyCode.D), 0);
+    }
+
+    // The module's door sits on the anchor, and the module's centre lies farther from the base's than the door.
+    void OnTheDoorOutside(GameObject module, int door)
+    {
+        Vector3 centre = exitDirection.parent.position;
+        Assert.True(module.GetComponent<MyDoors>().Doors[door].transform.position == exitDirection.position);
+        Assert.True(Vector3.Distance(module.transform.position, centre) > Vector3.Distance(exitDirection.position, centre));
     }
 
     [Fact]
