@@ -8,10 +8,14 @@ namespace UnityEngine;
 public class Collider : Component
 {
     public bool enabled = true;
+    public bool isTrigger;
     internal Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>(true);
 }
 
-public class BoxCollider : Collider { }
+public class BoxCollider : Collider
+{
+    public Vector3 center, size = Vector3.one;
+}
 
 public class Collision
 {

@@ -227,7 +227,8 @@ public struct RaycastHit
 }
 
 // Ray casts test the enabled colliders of active scene objects as axis-aligned boxes centred on
-// the transform's position with the size of its lossy scale; a ray starting inside a box does not hit it.
+// the transform's position with the size of its lossy scale (a BoxCollider's center and size scale
+// that box); a ray starting inside a box does not hit it.
 public static class Physics
 {
     public const int DefaultRaycastLayers = ~(1 << 2);
@@ -254,7 +255,9 @@ public static class Physics
             foreach (var c in g.components)
             {
                 if (!(c is Collider col) || !col.enabled) continue;
-                Vector3 ctr = g.tr.position, sc = g.tr.lossyScale;
+                var box = col as BoxCollider;
+                var ctr = box != null ? g.tr.TransformPoint(box.center) : g.tr.position;
+                var sc = box != null ? Vector3.Scale(g.tr.lossyScale, box.size) : g.tr.lossyScale;
                 float tmin = 0f, tmax = float.PositiveInfinity; bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)
                 {
