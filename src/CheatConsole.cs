@@ -15,9 +15,9 @@ public class CheatConsole : MonoBehaviour
 		string[] words = input.Split(' ');
 		switch(words[0])
 		{
-			case "money": OnAddMoney?.Invoke(int.Parse(words[1])); break;
-			case "clear": OnClearPrefs?.Invoke(); break;
-			case "win": OnWinLevel?.Invoke(); break;
+			case "money": if (words.Length > 1 && int.TryParse(words[1], out int money) && OnAddMoney != null) OnAddMoney(money); break;
+			case "clear": if (OnClearPrefs != null) OnClearPrefs(); break;
+			case "win": if (OnWinLevel != null) OnWinLevel(); break;
 		}
 	}
 }

@@ -376,6 +376,11 @@ public class GameController : MonoBehaviour
             SaveItem (t);
         }
 
+        foreach (Slot s in Enum.GetValues (typeof (Slot)))
+        {
+            PlayerPrefs.DeleteKey (s.ToString ());
+        }
+
         foreach (Slot s in Slots.Keys)
         {
             PlayerPrefs.SetString (s.ToString (), Slots[s].ToString ());
@@ -1060,6 +1065,8 @@ public class GameController : MonoBehaviour
 
     private void LoadStartingLoots()
     {
+        InventoryBackpack.Instance.UpdateItemCount(ItemType.Fists, 0);
+        playerData.InventorySize = InventoryBackpack.Instance.itemsDictionary.Count;
         LootTheItem(ItemType.Fists);
         InventoryBackpack.Instance.itemsDictionary[ItemType.Fists].count = 1;
         Equip(ItemType.Fists);

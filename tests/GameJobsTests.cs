@@ -1,4 +1,7 @@
 // The game and player jobs (G1-G10) and the rules they rest on.
+using System.Reflection;
+using AdvertisingPack;
+using FyberPlugin;
 using UnityEngine;
 using Xunit;
 
@@ -52,22 +55,41 @@ public class GameJobsTests : GameTest
         Assert.InRange(pd.warmcurrent, 29.9f, 30f);
         Assert.True(Vector3.Distance(new Vector3(10, 6.1f, -7), gc.pltr.position) < 0.001f);
         Assert.True(SwimmingController.Instance.inWater);
+
+        gc.Body.Onclick();                          // taken off, and a full backpack without Fists
+        gc.ConsumeItem(ItemType.Fists);
+        for (ItemType t = ItemType.BFloor; t <= ItemType.BMetalTrap; t++) gc.LootTheItem(t);
+        gc.SaveAllItems();
+        gc = Load();
+        Assert.Equal((false, 100f, 1), (gc.Slots.ContainsKey(Slot.body), gc.playerData.healthMax, Count(ItemType.AnimalSkin)));
+        Assert.Equal((1, 16, 16), (Count(ItemType.Fists), gc.playerData.InventorySize, InventoryBackpack.Instance.itemsDictionary.Count));
+        Assert.Equal(ItemType.Fists, gc.weaponController.currentWeaponType);
     }
 
     [Fact]
     public void ReplayClearsTheProgressAndReloads()
     {
+        string[] fyberKeys = { "WuXavW9203NkJy40603820cVVktRHe", "fd67884056NrjSgxk9322ixtfgLVVaHP" };
+        foreach (string id in fyberKeys) System.Environment.SetEnvironmentVariable(id, "test");
         GameController gc = Load();
+        foreach (string id in fyberKeys) System.Environment.SetEnvironmentVariable(id, null);   // the reload comes without ads
+        BaseAdController ads = AdsManager.Instance.adController;
         gc.scores = 500;
         gc.LootTheItem(ItemType.Wood);
         gc.SaveAllItems();
+        gc.Replay(false);
+        Assert.True(ads.IsInterstitialReady());
         gc.Replay(true);
+        Assert.False(ads.IsInterstitialReady());    // the "lose" ad is invoked
         Host.RunFor(0.5f);
         Assert.Same(gc, GameController.Instance);
         Host.RunFor(0.3f);
         Assert.NotSame(gc, GameController.Instance);
         Assert.Equal((0, 0), (GameController.Instance.scores, Count(ItemType.Wood)));
         Assert.Equal("true", PlayerPrefs.GetString("tutor"));
+        // Detaches the controller from the SDK's static events, as in the ads tests.
+        ads.GetType().GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ads, null);
+        Fyber.Requests = 0;
     }
 
     [Fact]
@@ -186,6 +208,8 @@ public class GameJobsTests : GameTest
     {
         GameController gc = Load();
         CheatConsole console = Object.FindObjectOfType<CheatConsole>();
+        console.Execute("money");
+        console.Execute("money ten");
         console.Execute("money 250");
         console.Execute("win");
         Assert.Equal((250, 2), (gc.scores, gc.playerLVL));
