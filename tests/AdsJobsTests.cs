@@ -19,19 +19,15 @@ public class AdsJobsTests : GameTest, IDisposable
     {
         Fyber.HasFill = fill;
         foreach (string id in FyberKeys) Environment.SetEnvironmentVariable(id, "test");
-        AdsManager.adController = null;             // a new controller reads the keys
         GameController gc = Load();
         ads = AdsManager.adController;
         return gc;
     }
 
-    // The controller and the SDK last as long as the program: the next test is a new program.
     public new void Dispose()
     {
         foreach (string id in FyberKeys) Environment.SetEnvironmentVariable(id, null);
         Environment.SetEnvironmentVariable(CuebiqKey, null);
-        AdsManager.adController = null;
-        FyberCallback.Reset();
         base.Dispose();
     }
 

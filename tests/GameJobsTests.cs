@@ -1,7 +1,5 @@
 // The game and player jobs (G1-G10) and the rules they rest on.
-using System.Reflection;
 using AdvertisingPack;
-using FyberPlugin;
 using UnityEngine;
 using Xunit;
 
@@ -72,8 +70,8 @@ public class GameJobsTests : GameTest
         string[] fyberKeys = { "WuXavW9203NkJy40603820cVVktRHe", "fd67884056NrjSgxk9322ixtfgLVVaHP" };
         foreach (string id in fyberKeys) System.Environment.SetEnvironmentVariable(id, "test");
         GameController gc = Load();
-        foreach (string id in fyberKeys) System.Environment.SetEnvironmentVariable(id, null);   // the reload comes without ads
-        BaseAdController ads = AdsManager.Instance.adController;
+        foreach (string id in fyberKeys) System.Environment.SetEnvironmentVariable(id, null);   // read at the start only
+        BaseAdController ads = AdsManager.adController;
         gc.scores = 500;
         gc.LootTheItem(ItemType.Wood);
         gc.SaveAllItems();
@@ -87,9 +85,6 @@ public class GameJobsTests : GameTest
         Assert.NotSame(gc, GameController.Instance);
         Assert.Equal((0, 0), (GameController.Instance.scores, Count(ItemType.Wood)));
         Assert.Equal("true", PlayerPrefs.GetString("tutor"));
-        // Detaches the controller from the SDK's static events, as in the ads tests.
-        ads.GetType().GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ads, null);
-        Fyber.Requests = 0;
     }
 
     [Fact]

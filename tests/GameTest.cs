@@ -16,11 +16,14 @@ public abstract class GameTest : IDisposable
 
     protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "island-test-" + Guid.NewGuid() + ".txt");
 
+    // Each test is a new program: a new engine, ad network and ads SDK.
     protected GameTest()
     {
         Host.EchoToConsole = false;
         PlayerPrefs.FilePath = prefsFile;
         Host.Reset();
+        AdsManager.adController = null;
+        FyberPlugin.FyberCallback.Reset();
     }
 
     // Loads "game" and steps one frame, so every Start has run.
