@@ -10,7 +10,7 @@ using Xunit;
 
 public class AdsJobsTests : GameTest, IDisposable
 {
-    static readonly string[] FyberKeys = { "WuXavW9203NkJy40603820cVVktRHe", "fd67884056NrjSgxk9322ixtfgLVVaHP" };
+    internal static readonly string[] FyberKeys = { "WuXavW9203NkJy40603820cVVktRHe", "fd67884056NrjSgxk9322ixtfgLVVaHP" };
     const string CuebiqKey = "CsvLmDiEtC1739Mr41224650xhrW";
 
     BaseAdController ads;

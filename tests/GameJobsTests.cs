@@ -67,10 +67,9 @@ public class GameJobsTests : GameTest
     [Fact]
     public void ReplayClearsTheProgressAndReloads()
     {
-        string[] fyberKeys = { "WuXavW9203NkJy40603820cVVktRHe", "fd67884056NrjSgxk9322ixtfgLVVaHP" };
-        foreach (string id in fyberKeys) System.Environment.SetEnvironmentVariable(id, "test");
+        foreach (string id in AdsJobsTests.FyberKeys) System.Environment.SetEnvironmentVariable(id, "test");
         GameController gc = Load();
-        foreach (string id in fyberKeys) System.Environment.SetEnvironmentVariable(id, null);   // read at the start only
+        foreach (string id in AdsJobsTests.FyberKeys) System.Environment.SetEnvironmentVariable(id, null);   // read at the start only
         BaseAdController ads = AdsManager.adController;
         gc.scores = 500;
         gc.LootTheItem(ItemType.Wood);
