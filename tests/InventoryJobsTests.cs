@@ -23,7 +23,7 @@ public class InventoryJobsTests : GameTest
         Host.Step();
     }
 
-    // A box, as a prefab makes it; handed to the player's trigger.
+    // A box (or, made to go, a loot object) as a prefab makes it; handed to the player's trigger.
     static LootItem Box(GameController gc, params (ItemType type, int count)[] what)
     {
         LootItem loot = new GameObject("Box").AddComponent<LootItem>();
@@ -185,6 +185,21 @@ public class InventoryJobsTests : GameTest
         Assert.InRange(Count(ItemType.Stick), 1, 2);
         Assert.False(wood);
         Assert.False(gc.btnLoot.activeSelf);
+
+        Random.InitState(7);
+        for (int i = 0; i < 100; i++)               // a fish comes one time in five
+        {
+            LootItem fish = Box(gc);
+            fish.type = ItemType.Fish;
+            fish.doDestroyObject = true;
+            gc.LootTheItem();
+        }
+        Assert.InRange(Count(ItemType.Fish), 10, 30);
+        LootItem treasure = Box(gc);
+        treasure.IsMoneyTresure = true;
+        treasure.money = 50;
+        gc.LootTheItem();
+        Assert.Equal(50, gc.scores);
     }
 
     [Fact]
