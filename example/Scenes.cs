@@ -416,9 +416,9 @@ public static class Scenes
         TravelRope travelRope = rope.AddComponent<TravelRope>();
         travelRope.upperLevel = 1;
         travelRope.upperPosition = Make("RopeTop", rope);
-        travelRope.upperPosition.transform.position = new Vector3(0, 50, 20);
+        travelRope.upperPosition.transform.position = new Vector3(0, 2, 20);
         travelRope.lowerPosition = Make("RopeBottom", rope);
-        travelRope.lowerPosition.transform.position = new Vector3(0, 2, 20);
+        travelRope.lowerPosition.transform.position = new Vector3(0, -46, 20);
         // A trigger around each anchor (Rope1 sits at the origin): the player enters one on arriving
         // and leaves it on setting off, so the button shown is always the one for that end.
         foreach (GameObject end in new[] { travelRope.upperPosition, travelRope.lowerPosition })

@@ -133,20 +133,31 @@ public class WorldJobsTests : GameTest
     public void RopeCarriesThePlayerDownAndUp()
     {
         GameController gc = Load();
-        PlayerData pd = gc.playerData;
         TravelRope rope = GameObject.Find("Rope1").GetComponent<TravelRope>();
-        float resistance = pd.WarmResistance;
-        gc.pltr.position = rope.lowerPosition.transform.position;
+        float resistance = gc.playerData.WarmResistance;
+        gc.pltr.position = rope.upperPosition.transform.position;
+        Host.EnterTrigger(gc.pltr.gameObject, rope.GetComponent<Collider>());
+        Assert.True(gc.btnRopeDown.activeSelf && !gc.btnRopeUp.activeSelf);
+        gc.BtnRopeTravel(true);
+        Host.RunFor(1);
+        Assert.InRange(gc.pltr.position.y, -45f, 1f);
+        gc.BtnRopeTravel(false); // not while a trip is under way
+        Host.RunFor(5);
+        Assert.Equal(rope.lowerPosition.transform.position, gc.pltr.position);
+        Assert.Equal((2, 2), (gc.playerData.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
+        Assert.Equal(resistance * 1.2f, gc.playerData.WarmResistance, 4);
+        gc.SaveAllItems();
+        gc = Load();
+        PlayerData pd = gc.playerData;
+        rope = GameObject.Find("Rope1").GetComponent<TravelRope>();
+        Assert.Equal((2, resistance * 1.2f), (pd.travelLevel, pd.WarmResistance));
         Host.EnterTrigger(gc.pltr.gameObject, rope.GetComponent<Collider>());
         Assert.True(gc.btnRopeUp.activeSelf && !gc.btnRopeDown.activeSelf);
         gc.BtnRopeTravel(false);
-        Host.RunFor(1);
-        Assert.InRange(gc.pltr.position.y, 3f, 49f);
-        gc.BtnRopeTravel(true); // not while a trip is under way
-        Host.RunFor(5);
+        Host.RunFor(6);
         Assert.Equal(rope.upperPosition.transform.position, gc.pltr.position);
-        Assert.Equal((0, 0), (pd.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
-        Assert.Equal(resistance / 1.2f, pd.WarmResistance, 4);
+        Assert.Equal((1, 1), (pd.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
+        Assert.Equal(resistance, pd.WarmResistance, 4);
         rope.upperLevel = 4;
         Host.EnterTrigger(gc.pltr.gameObject, rope.GetComponent<Collider>());
         Assert.True(gc.btnRopeDown.activeSelf && !gc.btnRopeUp.activeSelf);
