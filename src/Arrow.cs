@@ -17,7 +17,7 @@ public class Arrow : MonoBehaviour {
     public Vector3 targetPosition;
     /// <summary>
     /// Starts at -1 and only decreases, so it stays negative; once it drops below -100, about 99
-    /// seconds later, Update destroys the parent object.
+    /// seconds later, Update destroys parentObject: the holder before the shot, the arrow after it.
     /// </summary>
     float tdestr;
 
@@ -43,9 +43,9 @@ public class Arrow : MonoBehaviour {
         Transform center = Camera.main.transform;
         RaycastHit[] hits = Physics.RaycastAll(center.position, center.forward, 500f);
 
-        // Takes the first hit in the array whose rigidbody is not the player's. If there is none,
-        // the arrow keeps its current facing.
-        RaycastHit hit = hits.FirstOrDefault(h =>
+        // Takes the nearest hit whose rigidbody is not the player's. If there is none, the arrow
+        // keeps its current facing.
+        RaycastHit hit = hits.OrderBy(h => h.distance).FirstOrDefault(h =>
                                                 h.rigidbody == null ||
                                                 h.rigidbody.CompareTag("Player") == false
                                             );
@@ -56,6 +56,7 @@ public class Arrow : MonoBehaviour {
 
         transform.parent = null;
         Destroy(parentObject);
+        parentObject = gameObject;
         // Collider, constant force and dynamic physics are switched on only at release, so the
         // held arrow stays inert.
         coll.enabled = true;

@@ -119,10 +119,9 @@ public class BotController : MonoBehaviour
 		pltr = GameController.Instance.pltr;
 		tq = transform.rotation;
 		sound = GetComponent<AudioSource>();
-		if (SoundAttack != null && SoundDeath != null && SoundGetHit != null) {
+		if (sound != null && SoundAttack != null && SoundDeath != null && SoundGetHit != null) {
 			hasSound = true;
 		}
-		hasSound = true;
 
 
 		if (AnimationObject != null) {
@@ -466,7 +465,7 @@ public class BotController : MonoBehaviour
 										    StartCoroutine(ParticleShoot());
 										   
 
-											if (UnityEngine.Random.Range(0, 100) < ChanceToAttack * 0.8f * (CurrentDistance / DistanceToAttack) + ChanceToAttack * 0.2f)
+											if (UnityEngine.Random.Range(0, 100) < ChanceToAttack * 0.8f * (DistanceToAttack / CurrentDistance) + ChanceToAttack * 0.2f)
 											{
 												Debug.Log("Attack 1");
 												GameController.Instance.playerData.lastAttack = 0;
@@ -577,7 +576,7 @@ public class BotController : MonoBehaviour
 			Debug.DrawRay(ray.origin, ray.direction, Color.white, (GameController.Instance.pltr.position - transform.position).sqrMagnitude);
 
 			RaycastHit raycastHit;
-			if (Physics.Raycast(ray, out raycastHit, (GameController.Instance.pltr.position - transform.position).sqrMagnitude, shootLayerMask))
+			if (Physics.Raycast(ray, out raycastHit, (GameController.Instance.pltr.position - transform.position).magnitude, shootLayerMask))
 			{
 				// If the raycast has hit something...
 
@@ -701,12 +700,11 @@ public class BotController : MonoBehaviour
 
 		HealthCurrent -= dmg;
 
-		StatBarEnemyHP.Instance.ShowHP(HealthCurrent, HealthMax);
-
 		if (HealthCurrent < 0f)
 		{
 			HealthCurrent = 0f;
 		}
+		StatBarEnemyHP.Instance.ShowHP(HealthCurrent, HealthMax);
 		PlaySound(SoundGetHit);
 	}
 

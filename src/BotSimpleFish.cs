@@ -12,7 +12,7 @@ public class BotSimpleFish : MonoBehaviour
 
 	private int k;
 
-	public float maxDistanceFromStartPoint = 40f;
+	public float maxDistanceFromStartPoint = 8f;
 
 	public float speed = 1f;
 
@@ -22,8 +22,6 @@ public class BotSimpleFish : MonoBehaviour
 		startPoint = transform.position;
 		direction = Vector3.forward;
 		direction = Vector3.right;
-		speed = 1f;
-		maxDistanceFromStartPoint = 8f;
 	}
 
 	private void Update()

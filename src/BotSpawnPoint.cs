@@ -93,7 +93,10 @@ public class BotSpawnPoint : MonoBehaviour
 		pltr = GameObject.FindGameObjectWithTag("Player").transform;
 		wtrtr = GameObject.Find("WaterProDaytime").transform;
 		bots = new List<GameObject>();
-		allBots = new List<GameObject>();
+		if (allBots == null)
+		{
+			allBots = new List<GameObject>();
+		}
 		Vector3 v2 = transform.position;
 		if (v2.y < wtrtr.position.y - 1f)
 		{
@@ -136,7 +139,7 @@ public class BotSpawnPoint : MonoBehaviour
 			d = Vector3.Distance(pltr.position, transform.position);
 			if (minInstanceDistance < d && d < maxInstanceDistance) {
 				md = 99999f;
-				for (int j = 0; j < bots.Count; j++) {
+				for (int j = bots.Count - 1; j >= 0; j--) {
 
 					if (bots[j] != null) {
 						d = Vector3.Distance(bots[j].transform.position, transform.position);

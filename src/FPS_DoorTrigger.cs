@@ -43,6 +43,7 @@ public class FPS_DoorTrigger : MonoBehaviour {
         if (PlayerInside)
         {
             FPS_nearDoor.Instance.ChangeDoorsCounter(-1, isExternal, this);
+            PlayerInside = false;
         }
     }
 

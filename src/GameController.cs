@@ -248,9 +248,6 @@ public class GameController : MonoBehaviour
         playerXPtogetLVL = (int) (playerLVL * Mathf.Sqrt (playerLVL)) * 15;
         playerXPtogetLVLprev = (int) ((playerLVL - 1) * Mathf.Sqrt (playerLVL - 1)) * 15;
 
-        scores = PlayerPrefs.GetInt ("scores", 0);
-
-        UpdateBulletsAsMoney ();
         float tt = !PlayerPrefs.HasKey ("daytime")
             ? GameObject.Find ("DayNightSurvival").GetComponent<DayNightSurvival> ().offsetDayInGrad
             : PlayerPrefs.GetFloat ("daytime");
@@ -275,6 +272,11 @@ public class GameController : MonoBehaviour
         {
             LoadItem (t);
         }
+
+        //Очки после предметов: сохранённые патроны уже в них посчитаны
+        scores = PlayerPrefs.GetInt ("scores", 0);
+
+        UpdateBulletsAsMoney ();
 
         for (int i = 0; i < weaponController.weapons.Length; i++)
         {
@@ -463,7 +465,10 @@ public class GameController : MonoBehaviour
         if (haveItem && canCook)
         {
             LootTheItem(ItemType.FriedMeat);
-            ConsumeItem (ItemType.Meat);
+            if (canloot)
+            {
+                ConsumeItem (ItemType.Meat);
+            }
             weaponController.CloseInventory ();
             soundFry.Play ();
         }
@@ -553,6 +558,7 @@ public class GameController : MonoBehaviour
         else
         {
             if(lootsInRange.Contains(other)) lootsInRange.Remove(other);
+            btnLoot.SetActive(lootsInRange.Count > 0);
         }
     }
 
@@ -582,7 +588,7 @@ public class GameController : MonoBehaviour
                             for (int j = 0; j < li.whatToLoot.Count; j++)
                             {
                                 int prib = li.startCount[j];
-                                for (int i = li.startCount [j] + 1; i < li.whatToLoot [j].count; i++)
+                                for (int i = li.startCount [j]; i < li.whatToLoot [j].count; i++)
                                 {
                                     if (Random.Range (0, 100) < li.P[j])
                                     {

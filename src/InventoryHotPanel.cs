@@ -66,6 +66,7 @@ public class InventoryHotPanel : InventoryPanel
 				else
 				{
 					item.count = count;
+					RemoveItem(type);
 				}
 			}
 		}

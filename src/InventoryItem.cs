@@ -62,7 +62,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 		}
 		set
 		{
-			countText.enabled = true;
+			countText.enabled = value;
 			_showCount = value;
 		}
 	}

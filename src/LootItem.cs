@@ -174,7 +174,7 @@ public class LootItem : MonoBehaviour {
 	void SlowUpdate () {
 		if (lootsCount <= 0) {
 			if (doDestroyObject) {
-				if (!isFinite) {
+				if (isFinite) {
 					Destroy (gameObject);
 				}
 			} else {

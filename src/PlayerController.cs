@@ -71,7 +71,7 @@ public class PlayerController : MonoBehaviour {
     public void Win () {
         isActive = false;
         Debug.LogWarning("YOU WIN!");
-        GameController.Instance.ScreenLose.SetActive(true);
+        GameController.Instance.ScreenWin.SetActive(true);
         GameController.Instance.panelTotem.SetActive(vMJv7596wiEut41972783TlrMNSyujAgoU.Ads);
         GameController.Instance.HideJOY ();
         Time.timeScale = 0;

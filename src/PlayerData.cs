@@ -327,7 +327,10 @@ public class PlayerData : MonoBehaviour
   public void UpdateWater()
   {
     waterCurrent = Mathf.Clamp(waterCurrent, 0f, waterMax);
-    barWater.SetCurrent((int)waterCurrent);
+    if (barWater != null)
+    {
+      barWater.SetCurrent((int)waterCurrent);
+    }
   }
 
   public void ChangeHealth(float amount)
@@ -443,6 +446,12 @@ public class PlayerData : MonoBehaviour
     warmmax += warm;
     WarmResistance += warmCoaf;
     InventoryMaxSize += AddSlot;
+    barHealth.SetMax((int)healthMax);
+    barEnergy.SetMax((int)energyMax);
+    if (useWarm)
+    {
+      barWarm.SetMax((int)warmmax);
+    }
   }
 
   public void ChangeMaxStats(float health, float energy, float warm, float warmCoaf, float _resistance, int AddSlot)
@@ -452,6 +461,12 @@ public class PlayerData : MonoBehaviour
     warmmax += warm;
     WarmResistance += warmCoaf;
     InventoryMaxSize += AddSlot;
+    barHealth.SetMax((int)healthMax);
+    barEnergy.SetMax((int)energyMax);
+    if (useWarm)
+    {
+      barWarm.SetMax((int)warmmax);
+    }
     resistanceRaw += _resistance;
     resistanceCurrent = Mathf.Clamp(resistanceRaw, 0f, resistanceMax);
   }

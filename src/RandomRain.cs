@@ -26,6 +26,8 @@ public class RandomRain : MonoBehaviour
       else
       {
        timer = UnityEngine.Random.Range(60f, 240f);
+       rain.prain.enableEmission = false;
+       rain.prain2.enableEmission = false;
       }
     }
   }

@@ -115,15 +115,15 @@ public class ShopPack : InventoryPanel
 
         ItemStats its = ItemsSetup.Instance.itemsDictionary[type];
 
-        Image image = item.GetComponentInChildren<Image>();
+        Image image = item.GetComponentsInChildren<Image>().First(img => img.gameObject != item.gameObject);
         image.sprite = its.inventoryItemSprite;
         return item;
     }
 
     /// <summary>
     /// Reads parallel arrays, so count needs at least as many elements as type. Counts here are
-    /// totals: an existing entry takes count[i] as its new value, and a new type always gets a slot
-    /// with no MaxSize check.
+    /// totals: an existing entry takes count[i] as its new value (at 0 or below it loses its slot),
+    /// and a new type always gets a slot with no MaxSize check.
     /// </summary>
     public void UpdateItemCount(ItemType[] type, int[] count)
     {
@@ -139,6 +139,7 @@ public class ShopPack : InventoryPanel
                     {
                         itemsDictionary.Remove(type[i]);
                         Destroy(item.gameObject);
+                        CurrentSize--;
                     }
                     item.count = count[i];
                 }
@@ -169,7 +170,8 @@ public class ShopPack : InventoryPanel
     }
 
     /// <summary>
-    /// Here count is a change, not a total: an entry of 4 given 2 becomes 6. A new type gets a slot
+    /// Here count is a change, not a total: an entry of 4 given 2 becomes 6, and one brought to 0
+    /// or below loses its slot. A new type gets a slot
     /// only while CurrentSize is below MaxSize, so with MaxSize 3 and CurrentSize 3 nothing is
     /// created and CanPoot turns false.
     /// </summary>
@@ -181,10 +183,11 @@ public class ShopPack : InventoryPanel
 
             item = itemsDictionary[type];
             CanPoot = true;
-            if (count <= 0)
+            if (item.count + count <= 0)
             {
                 itemsDictionary.Remove(type);
                 Destroy(item.gameObject);
+                CurrentSize--;
             }
             item.count += count;
         }

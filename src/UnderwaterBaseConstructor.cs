@@ -57,8 +57,12 @@ public class UnderwaterBaseConstructor : MonoBehaviour
     public void BuildModule()
     {
         int rand = UnityEngine.Random.Range(0, MaxDoors);
-        // Needs a preview from SelectModule; clearing the reference afterwards keeps the next
-        // SelectModule from destroying the placed module.
+        // Builds nothing without a preview from SelectModule; clearing the reference afterwards
+        // keeps the next SelectModule from destroying the placed module.
+        if (CurrentBaseModuleModel == null)
+        {
+            return;
+        }
         buildSaver.AddBuild(recipeDetailsBuildings.recipe.result, CurrentBaseModuleModel.transform);
         CurrentBaseModuleModel = null;
     }

@@ -22,6 +22,7 @@ public class GameJobsTests : GameTest
     {
         GameController gc = Load();
         gc.PlayerXPAdd(20);
+        gc.LootTheItem(ItemType.Bullet);            // counted into scores once, when looted
         gc.scores = 77;
         gc.Day = 3;
         gc.LootTheItem(ItemType.Wood, 3);
@@ -39,7 +40,7 @@ public class GameJobsTests : GameTest
 
         gc = Load();
         Assert.Equal((20, 2, 3, 77), (gc.playerXP, gc.playerLVL, gc.Day, gc.scores));
-        Assert.Equal((3, 1, 0), (Count(ItemType.Wood), Count(ItemType.Fists), Count(ItemType.AnimalSkin)));
+        Assert.Equal((3, 1, 0, 1), (Count(ItemType.Wood), Count(ItemType.Fists), Count(ItemType.AnimalSkin), Count(ItemType.Bullet)));
         Assert.Equal(ItemType.AnimalSkin, gc.Slots[Slot.body]);
         Assert.Equal(ItemType.AnimalSkin, gc.Body.Type);
         Assert.Equal(120, gc.playerData.healthMax);
@@ -141,6 +142,9 @@ public class GameJobsTests : GameTest
         gc.pltr.position = new Vector3(0, -10, 0);
         Host.RunFor(1f);
         Assert.InRange(pd.oxygenCurrent, 57.5f, 58.5f);
+        pd.barWater = null;                         // a player without a water bar
+        Host.Step();
+        Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception"));
     }
 
     [Fact]
@@ -179,7 +183,7 @@ public class GameJobsTests : GameTest
         Assert.Equal((100, 100f, false, 1f), (gc.scores, gc.playerData.healthCurrent, gc.ScreenLose.activeSelf, Time.timeScale));
 
         gc.playerController.Win();
-        Assert.Equal((true, true, false), (gc.ScreenLose.activeSelf, gc.panelTotem.activeSelf, gc.playerController.isActive));
+        Assert.Equal((true, false, false), (gc.ScreenWin.activeSelf, gc.ScreenLose.activeSelf, gc.playerController.isActive));
     }
 
     [Fact]

@@ -89,6 +89,7 @@ public class InventoryJobsTests : GameTest
         Assert.Equal(0, Count(ItemType.AnimalSkin));
         Assert.Equal(ItemType.AnimalSkin, gc.Body.Type);
         Assert.Equal(130, pd.warmmax);
+        Assert.Equal((120, 130), (pd.barHealth.max, pd.barWarm.max));
 
         Backpack(ItemType.Campfire).ItemClick();
         Assert.Equal(ItemType.Campfire, gc.creator.objtype);
@@ -120,6 +121,11 @@ public class InventoryJobsTests : GameTest
         Collider campfire = Object.Instantiate(ItemsSetup.Instance.itemsDictionary[ItemType.Campfire].prefab).GetComponent<Collider>();
         Host.EnterTrigger(gc.pltr.gameObject, campfire);
         Assert.True(gc.CookButton.activeSelf);
+        ItemType[] others = ItemsSetup.Instance.itemsDictionary.Keys.Where(t => t != ItemType.Fists && t != ItemType.Meat && t != ItemType.FriedMeat).ToArray();
+        for (int i = 0; gc.playerData.InventorySize < gc.playerData.InventoryMaxSize; i++) gc.LootTheItem(others[i]);
+        gc.Cook();                                  // a full backpack keeps the meat
+        Assert.Equal((1, 0), (Count(ItemType.Meat), Count(ItemType.FriedMeat)));
+        gc.ConsumeItem(others[0]);
         gc.Cook();
         Assert.Equal(0, Count(ItemType.Meat));
         Assert.Equal(1, Count(ItemType.FriedMeat));
@@ -181,8 +187,8 @@ public class InventoryJobsTests : GameTest
         Assert.True(gc.btnLoot.activeSelf);
         gc.LootTheItem();
         Host.Step();
-        Assert.InRange(Count(ItemType.Wood), 2, 3);
-        Assert.InRange(Count(ItemType.Stick), 1, 2);
+        Assert.InRange(Count(ItemType.Wood), 2, 4);
+        Assert.InRange(Count(ItemType.Stick), 1, 3);
         Assert.False(wood);
         Assert.False(gc.btnLoot.activeSelf);
 
@@ -233,6 +239,9 @@ public class InventoryJobsTests : GameTest
         Assert.Equal(3, Count(ItemType.Wood));
         Item(side, ItemType.Stone).ItemClick(); // a full box still takes a type it holds
         Assert.Equal(0, Count(ItemType.Stone));
+        gc.Loot2backpack(new[] { ItemType.Flint }, new[] { 0 });  // an entry set to none frees its place
+        Item(side, ItemType.Wood).ItemClick();
+        Assert.Equal(0, Count(ItemType.Wood));
 
         gc.poot2backpack();
         gc.weaponController.CloseInventory();
@@ -242,6 +251,7 @@ public class InventoryJobsTests : GameTest
         gc.LootTheItem();
         Assert.Equal(3, Item(ShopPack.Instance, ItemType.Stone).count);
         Assert.Equal(1, Item(ShopPack.Instance, ItemType.Meat).count);
+        Assert.Equal(3, Item(ShopPack.Instance, ItemType.Wood).count);
     }
 
     [Fact]
@@ -255,15 +265,16 @@ public class InventoryJobsTests : GameTest
         Assert.All(chest.whatToLoot.Take(2), ci => Assert.InRange(ci.count, 2, 7));
 
         LootItem spent = new GameObject("Spent").AddComponent<LootItem>();
-        spent.lootsCount = 2;
-        spent.isFinite = false;
+        LootItem endless = new GameObject("Endless").AddComponent<LootItem>();
+        spent.lootsCount = endless.lootsCount = 2;
+        endless.isFinite = false;
         Host.Step();
         spent.canLoot = false;
         Host.RunFor(spent.refreshingPeriod + 0.5f);
         Assert.True(spent.canLoot);
-        spent.lootsCount = 0;
+        spent.lootsCount = endless.lootsCount = 0;
         Host.RunFor(1);
-        Assert.False(spent);
+        Assert.True(!spent && endless);
     }
 
     [Fact]

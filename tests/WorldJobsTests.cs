@@ -1,4 +1,5 @@
 // The world jobs (W1-W9) and the rules they rest on.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
@@ -71,6 +72,18 @@ public class WorldJobsTests : GameTest
         Assert.True(gc.playerData.healthCurrent <= 100 - boar.Damage);
         Assert.Equal(BotAggressiveness.Flee, weak.BehaviourType);
         Assert.True(weak.CurrentDistance > 6);
+
+        Spawn.randomInstancePercent = 0;
+        Object.Destroy(boar.gameObject);
+        BotController shooter = Bot(20);            // a shooter far beyond its attack distance mostly misses
+        shooter.canShoot = true;
+        shooter.MoveSpeed = 0;
+        shooter.particleWhileAttack = new GameObject("Shot");
+        Random.InitState(3);
+        int logged = Host.Log.Count;
+        Host.RunFor(30);
+        int shots = Host.Log.Skip(logged).Count(l => l == "not raycasted"), hits = Host.Log.Skip(logged).Count(l => l == "Attack 1");
+        Assert.True(shots >= 10 && hits < shots / 2, shots + " shots, " + hits + " hits");
     }
 
     [Fact]
@@ -127,6 +140,8 @@ public class WorldJobsTests : GameTest
         Assert.InRange(boar.HealthCurrent, 81, 90);
         Assert.Same(boar.transform, a.transform.parent);
         Assert.True(arrow.hasHit && !arrow.coll.enabled && arrow.rbody.isKinematic);
+        Host.RunFor(arrow.destroyTimer + 0.1f);
+        Assert.True(a == null && boar != null);
     }
 
     [Fact]
@@ -244,6 +259,9 @@ public class WorldJobsTests : GameTest
         rain.GetComponent<RandomRain>().timer = 0;
         Host.Step();
         Assert.True(rain.on);
+        rain.GetComponent<RandomRain>().timer = 0;
+        Host.Step(2);
+        Assert.False(rain.on || rain.prain.enableEmission || rain.prain2.enableEmission);
     }
 
     [Fact]

@@ -221,7 +221,7 @@ public struct Ray
 public struct RaycastHit
 {
     public Vector3 point { get; set; }
-    internal float distance { get; set; }
+    public float distance { get; set; }
     public Collider collider { get; set; }
     public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 }
