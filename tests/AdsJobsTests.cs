@@ -1,4 +1,4 @@
-// The ads and SDK jobs (A1-A6).
+// The ads and SDK jobs.
 using System;
 using System.Linq;
 using System.Threading;

@@ -1,4 +1,4 @@
-// The building jobs (B1-B4) and the rules of the doors and the base constructor.
+// The building jobs and the rules of the doors and the base constructor.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The crafting jobs (C1-C4) and the rules of CheckCanCraft and tool wear.
+// The crafting jobs and the rules of CheckCanCraft and tool wear.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The game and player jobs (G1-G10) and the rules they rest on.
+// The game and player jobs and the rules they rest on.
 using AdvertisingPack;
 using UnityEngine;
 using Xunit;

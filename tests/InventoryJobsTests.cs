@@ -1,4 +1,4 @@
-// The inventory and loot jobs (I1-I10) and the rules they rest on.
+// The inventory and loot jobs and the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;

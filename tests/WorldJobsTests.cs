@@ -1,4 +1,4 @@
-// The world jobs (W1-W9) and the rules they rest on.
+// The world jobs and the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
