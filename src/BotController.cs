@@ -101,7 +101,7 @@ public class BotController : MonoBehaviour
 	private bool canAttack = true;
 
 	private BotHealthBar botHealthBar;
-	private Transform pltr;
+	private Transform playerTransform;
 
 	private Quaternion tq;
 	private AudioSource sound;
@@ -116,7 +116,7 @@ public class BotController : MonoBehaviour
 	{
 		HealthCurrent = HealthMax;
 
-		pltr = GameController.Instance.pltr;
+		playerTransform = GameController.Instance.playerTransform;
 		tq = transform.rotation;
 		sound = GetComponent<AudioSource>();
 		if (sound != null && SoundAttack != null && SoundDeath != null && SoundGetHit != null) {
@@ -156,7 +156,7 @@ public class BotController : MonoBehaviour
 
 	private void Start()
 	{
-		pltr = GameController.Instance.pltr;
+		playerTransform = GameController.Instance.playerTransform;
 	}
 
 	private void OnEnable()
@@ -302,7 +302,7 @@ public class BotController : MonoBehaviour
 				if (HealthCurrent > 0)
 				{
 
-					CurrentDistance = Vector3.Distance(GameController.Instance.pltr.position, AttackingPlace.transform.position);
+					CurrentDistance = Vector3.Distance(GameController.Instance.playerTransform.position, AttackingPlace.transform.position);
 
 					if (CurrentDistance > FarDistance)
 					{
@@ -381,16 +381,16 @@ public class BotController : MonoBehaviour
 								if (Type == BotType.Fish)
 								{
 									Vector3 v1 = transform.position;
-									if (Mathf.Abs((v1.x) - pltr.position.x) + Mathf.Abs(transform.position.z - pltr.position.z) > 1.5f)
+									if (Mathf.Abs((v1.x) - playerTransform.position.x) + Mathf.Abs(transform.position.z - playerTransform.position.z) > 1.5f)
 									{
 										RotateToPlayer();
 										turnSpeed = 0f;
 									}
 									Vector3 v11 = transform.position;
-									if (Mathf.Abs((v11.y) - pltr.position.y) > 1)
+									if (Mathf.Abs((v11.y) - playerTransform.position.y) > 1)
 									{
 										Vector3 v12 = transform.position;
-										if (v12.y > pltr.position.y)
+										if (v12.y > playerTransform.position.y)
 										{
 											rb.AddForce(new Vector3(0, -1.5f, 0));
 										}
@@ -513,7 +513,7 @@ public class BotController : MonoBehaviour
 							else if (CurrentDistance < DistanceToFollow && BehaviourType == BotAggressiveness.Flee)
 							{
 								transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
-								transform.rotation = Quaternion.LookRotation(-GameController.Instance.pltr.position + transform.position, Vector3.up);
+								transform.rotation = Quaternion.LookRotation(-GameController.Instance.playerTransform.position + transform.position, Vector3.up);
 
 								tq = transform.rotation;
 								transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
@@ -562,7 +562,7 @@ public class BotController : MonoBehaviour
 
 	private void RotateToPlayer()
 	{
-		transform.rotation = Quaternion.Slerp( transform.rotation ,     Quaternion.LookRotation( GameController.Instance.pltr.position - transform.position, Vector3.up )   , Time.deltaTime * 2   );
+		transform.rotation = Quaternion.Slerp( transform.rotation ,     Quaternion.LookRotation( GameController.Instance.playerTransform.position - transform.position, Vector3.up )   , Time.deltaTime * 2   );
 
 
 	}
@@ -571,12 +571,12 @@ public class BotController : MonoBehaviour
 	{
 		if(canShoot)
 		{
-			var direction = GameController.Instance.pltr.position - transform.position;
+			var direction = GameController.Instance.playerTransform.position - transform.position;
 			var ray = new Ray(transform.position + Vector3.up, direction);
-			Debug.DrawRay(ray.origin, ray.direction, Color.white, (GameController.Instance.pltr.position - transform.position).sqrMagnitude);
+			Debug.DrawRay(ray.origin, ray.direction, Color.white, (GameController.Instance.playerTransform.position - transform.position).sqrMagnitude);
 
 			RaycastHit raycastHit;
-			if (Physics.Raycast(ray, out raycastHit, (GameController.Instance.pltr.position - transform.position).magnitude, shootLayerMask))
+			if (Physics.Raycast(ray, out raycastHit, (GameController.Instance.playerTransform.position - transform.position).magnitude, shootLayerMask))
 			{
 				// If the raycast has hit something...
 

@@ -37,7 +37,7 @@ public class BotSpawnPoint : MonoBehaviour
 	/// </summary>
 	public static List<GameObject> allBots;
 
-	private Transform pltr;
+	private Transform playerTransform;
 	private Transform wtrtr;
 
 
@@ -90,7 +90,7 @@ public class BotSpawnPoint : MonoBehaviour
 		{
 			return;
 		}
-		pltr = GameObject.FindGameObjectWithTag("Player").transform;
+		playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
 		wtrtr = GameObject.Find("WaterProDaytime").transform;
 		bots = new List<GameObject>();
 		if (allBots == null)
@@ -107,7 +107,7 @@ public class BotSpawnPoint : MonoBehaviour
 
 	private void Update()
 	{
-		if (!pltr)
+		if (!playerTransform)
 		{
 			return;
 		}
@@ -136,7 +136,7 @@ public class BotSpawnPoint : MonoBehaviour
             }
 		}
 		if (allBots.Count < maxBotsInScene && bots.Count < maxBotsInSpawnPoint) {
-			d = Vector3.Distance(pltr.position, transform.position);
+			d = Vector3.Distance(playerTransform.position, transform.position);
 			if (minInstanceDistance < d && d < maxInstanceDistance) {
 				md = 99999f;
 				for (int j = bots.Count - 1; j >= 0; j--) {

@@ -23,7 +23,7 @@ public class Creator : MonoBehaviour
 	{
 		if(obj != null)
 		{
-			Transform player = GameController.Instance.pltr;
+			Transform player = GameController.Instance.playerTransform;
 			obj.transform.position = player.position + player.forward * distance;
 		}
 	}

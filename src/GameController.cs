@@ -58,7 +58,7 @@ public class GameController : MonoBehaviour
     public PlayerData playerData;
     public bool bulletsAsMoney;
 
-    [HideInInspector] public Transform pltr;
+    [HideInInspector] public Transform playerTransform;
 
     public float fbGridSize = 10f;
 
@@ -1098,7 +1098,7 @@ public class GameController : MonoBehaviour
     void Awake() {
     playerData = GetComponent<PlayerData> ();
     playerController.playerData = playerData;
-    pltr = GameObject.Find("FPSController").GetComponent<Transform>();
+    playerTransform = GameObject.Find("FPSController").GetComponent<Transform>();
     creator = GameObject.Find("Creator").GetComponent<Creator> ();
     creatorTr = GameObject.Find ("Creator").GetComponent <Transform> ();
     }

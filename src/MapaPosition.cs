@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class MapaPosition : MonoBehaviour
 {
 	private Transform tr;
-	private Transform pltr;
+	private Transform playerTransform;
 	private RectTransform rt;
 
 	public float cx = -88f;
@@ -16,17 +16,17 @@ public class MapaPosition : MonoBehaviour
 	void Awake ()
 	{
 		tr = transform;
-		pltr = GameObject.Find("FPSController").transform;
+		playerTransform = GameObject.Find("FPSController").transform;
 	}
 	
 	void Update () 
 	{
-		tr.localPosition = new Vector3(pltr.position.x*kx + cx, pltr.position.z*ky+cy, 0);
-		tr.localEulerAngles = new Vector3(0,0, -pltr.localEulerAngles.y);
+		tr.localPosition = new Vector3(playerTransform.position.x*kx + cx, playerTransform.position.z*ky+cy, 0);
+		tr.localEulerAngles = new Vector3(0,0, -playerTransform.localEulerAngles.y);
 	}
 	void OnEnable () 
 	{
-		tr.localPosition = new Vector3(pltr.position.x*kx + cx, pltr.position.z*ky+cy, 0);
-		tr.localEulerAngles = new Vector3(0,0,-pltr.localEulerAngles.y);
+		tr.localPosition = new Vector3(playerTransform.position.x*kx + cx, playerTransform.position.z*ky+cy, 0);
+		tr.localEulerAngles = new Vector3(0,0,-playerTransform.localEulerAngles.y);
 	}
 }

@@ -20,7 +20,7 @@ public class BuildingJobsTests : GameTest, IDisposable
         inside = triggers[0];
         outside = triggers[1];
         near = FPS_nearDoor.Instance;
-        player = gc.pltr.GetComponent<Collider>();
+        player = gc.playerTransform.GetComponent<Collider>();
     }
 
     // The player leaves the door before the scene goes: a trigger that goes with the player in it
@@ -87,7 +87,7 @@ public class BuildingJobsTests : GameTest, IDisposable
 
         near.BTN_EnterStation();
         Assert.False(SwimmingController.Instance.inWater);
-        Assert.True(gc.pltr.position == inside.transform.position);
+        Assert.True(gc.playerTransform.position == inside.transform.position);
         Host.ExitTrigger(outside.gameObject, player);
         Host.EnterTrigger(inside.gameObject, player);
         Assert.True(near.button_ExitBase.activeSelf && near.button_Build.activeSelf);
@@ -103,7 +103,7 @@ public class BuildingJobsTests : GameTest, IDisposable
 
         near.BTN_ExitStation();
         Assert.True(SwimmingController.Instance.inWater);
-        Assert.True(gc.pltr.position == outside.transform.position);
+        Assert.True(gc.playerTransform.position == outside.transform.position);
         Host.ExitTrigger(inside.gameObject, player);
         Assert.False(near.button_ExitBase.activeSelf || near.button_Build.activeSelf);
     }

@@ -34,7 +34,7 @@ public class GameJobsTests : GameTest
         gc.playerData.fulnessCurrent = 40;
         gc.playerData.warmcurrent = 30;
         gc.playerData.travelLevel = 2;
-        gc.pltr.position = new Vector3(10, 5, -7);
+        gc.playerTransform.position = new Vector3(10, 5, -7);
         SwimmingController.Instance.inWater = true;
         gc.SaveAllItems();
 
@@ -52,7 +52,7 @@ public class GameJobsTests : GameTest
         Assert.InRange(pd.energyCurrent, 50f, 50.1f);
         Assert.InRange(pd.fulnessCurrent, 39.9f, 40f);
         Assert.InRange(pd.warmcurrent, 29.9f, 30f);
-        Assert.True(Vector3.Distance(new Vector3(10, 6.1f, -7), gc.pltr.position) < 0.001f);
+        Assert.True(Vector3.Distance(new Vector3(10, 6.1f, -7), gc.playerTransform.position) < 0.001f);
         Assert.True(SwimmingController.Instance.inWater);
 
         gc.Body.Onclick();                          // taken off, and a full backpack without Fists
@@ -139,7 +139,7 @@ public class GameJobsTests : GameTest
         Assert.InRange(pd.barEnergy.current, 51, 52);
         Assert.Equal("0 / 0", pd.WeaponStats.text);
 
-        gc.pltr.position = new Vector3(0, -10, 0);
+        gc.playerTransform.position = new Vector3(0, -10, 0);
         Host.RunFor(1f);
         Assert.InRange(pd.oxygenCurrent, 57.5f, 58.5f);
         pd.barWater = null;                         // a player without a water bar

@@ -119,7 +119,7 @@ public class InventoryJobsTests : GameTest
         gc.Cook();
         Assert.Equal(1, Count(ItemType.Meat));
         Collider campfire = Object.Instantiate(ItemsSetup.Instance.itemsDictionary[ItemType.Campfire].prefab).GetComponent<Collider>();
-        Host.EnterTrigger(gc.pltr.gameObject, campfire);
+        Host.EnterTrigger(gc.playerTransform.gameObject, campfire);
         Assert.True(gc.CookButton.activeSelf);
         ItemType[] others = ItemsSetup.Instance.itemsDictionary.Keys.Where(t => t != ItemType.Fists && t != ItemType.Meat && t != ItemType.FriedMeat).ToArray();
         for (int i = 0; gc.playerData.InventorySize < gc.playerData.InventoryMaxSize; i++) gc.LootTheItem(others[i]);

@@ -13,7 +13,7 @@ public class WorldJobsTests : GameTest
     static BotController Bot(float z)
     {
         BotSpawnPoint spawn = Spawn;
-        GameObject g = Object.Instantiate(spawn.botAnimals[0], GameController.Instance.pltr.position + new Vector3(0, 0, z), Quaternion.identity);
+        GameObject g = Object.Instantiate(spawn.botAnimals[0], GameController.Instance.playerTransform.position + new Vector3(0, 0, z), Quaternion.identity);
         g.transform.SetParent(spawn.transform);
         spawn.bots.Add(g);
         BotSpawnPoint.allBots.Add(g);
@@ -30,7 +30,7 @@ public class WorldJobsTests : GameTest
         spawn.randomInstancePercent = 100;
         spawn.timer = 0.1f;
         spawn.botAnimals[0].GetComponent<BotController>().MoveSpeed = 0; // bots stay; WalkAway moves them off
-        Vector3 point = spawn.transform.position, start = gc.pltr.position;
+        Vector3 point = spawn.transform.position, start = gc.playerTransform.position;
         void WalkAway()
         {
             for (int i = 0; i < 100; i++)
@@ -41,11 +41,11 @@ public class WorldJobsTests : GameTest
         }
         foreach (float d in new[] { 30f, 200f })
         {
-            gc.pltr.position = point + new Vector3(0, 0, d);
+            gc.playerTransform.position = point + new Vector3(0, 0, d);
             Host.RunFor(4);
             Assert.Empty(spawn.bots);
         }
-        gc.pltr.position = start;
+        gc.playerTransform.position = start;
         Host.RunFor(4);
         GameObject boar = Assert.Single(spawn.bots); // a bot within 8 m of the point blocks the next
         Assert.True(boar.GetComponent<BotController>().parentpoint == spawn && BotSpawnPoint.allBots.Contains(boar));
@@ -125,7 +125,7 @@ public class WorldJobsTests : GameTest
         boar.HealthMax = 100;
         boar.HealthCurrent = 100;
         GameObject bow = new GameObject("Bow");
-        bow.transform.position = gc.pltr.position + new Vector3(1, 0, 0);
+        bow.transform.position = gc.playerTransform.position + new Vector3(1, 0, 0);
         GameObject a = new GameObject("Arrow");
         a.transform.SetParent(bow.transform, false);
         a.AddComponent<BoxCollider>().enabled = false;
@@ -150,15 +150,15 @@ public class WorldJobsTests : GameTest
         GameController gc = Load();
         TravelRope rope = GameObject.Find("Rope1").GetComponent<TravelRope>();
         float resistance = gc.playerData.WarmResistance;
-        gc.pltr.position = rope.upperPosition.transform.position;
-        Host.EnterTrigger(gc.pltr.gameObject, rope.GetComponent<Collider>());
+        gc.playerTransform.position = rope.upperPosition.transform.position;
+        Host.EnterTrigger(gc.playerTransform.gameObject, rope.GetComponent<Collider>());
         Assert.True(gc.btnRopeDown.activeSelf && !gc.btnRopeUp.activeSelf);
         gc.BtnRopeTravel(true);
         Host.RunFor(1);
-        Assert.InRange(gc.pltr.position.y, -45f, 1f);
+        Assert.InRange(gc.playerTransform.position.y, -45f, 1f);
         gc.BtnRopeTravel(false); // not while a trip is under way
         Host.RunFor(5);
-        Assert.Equal(rope.lowerPosition.transform.position, gc.pltr.position);
+        Assert.Equal(rope.lowerPosition.transform.position, gc.playerTransform.position);
         Assert.Equal((2, 2), (gc.playerData.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
         Assert.Equal(resistance * 1.2f, gc.playerData.WarmResistance, 4);
         gc.SaveAllItems();
@@ -166,15 +166,15 @@ public class WorldJobsTests : GameTest
         PlayerData pd = gc.playerData;
         rope = GameObject.Find("Rope1").GetComponent<TravelRope>();
         Assert.Equal((2, resistance * 1.2f), (pd.travelLevel, pd.WarmResistance));
-        Host.EnterTrigger(gc.pltr.gameObject, rope.GetComponent<Collider>());
+        Host.EnterTrigger(gc.playerTransform.gameObject, rope.GetComponent<Collider>());
         Assert.True(gc.btnRopeUp.activeSelf && !gc.btnRopeDown.activeSelf);
         gc.BtnRopeTravel(false);
         Host.RunFor(6);
-        Assert.Equal(rope.upperPosition.transform.position, gc.pltr.position);
+        Assert.Equal(rope.upperPosition.transform.position, gc.playerTransform.position);
         Assert.Equal((1, 1), (pd.travelLevel, PlayerPrefs.GetInt("TravelLevel")));
         Assert.Equal(resistance, pd.WarmResistance, 4);
         rope.upperLevel = 4;
-        Host.EnterTrigger(gc.pltr.gameObject, rope.GetComponent<Collider>());
+        Host.EnterTrigger(gc.playerTransform.gameObject, rope.GetComponent<Collider>());
         Assert.True(gc.btnRopeDown.activeSelf && !gc.btnRopeUp.activeSelf);
         gc.BtnRopeTravel(true);
         Assert.False(pd.useWarm || pd.barWarm.gameObject.activeSelf);
@@ -190,7 +190,7 @@ public class WorldJobsTests : GameTest
         Assert.Equal(new Color(0.3f, 0.3f, 0.3f, 0.6f), icon.color);
         TravelRock rock = Object.FindObjectOfType<TravelRock>();
         Assert.False(rock.transform.Find("Rope").gameObject.activeSelf);
-        Host.EnterTrigger(gc.pltr.gameObject, rock.GetComponent<Collider>());
+        Host.EnterTrigger(gc.playerTransform.gameObject, rock.GetComponent<Collider>());
         Assert.True(gc.btnRope.activeSelf);
         gc.BtnRope();
         map.SetActive(false);
@@ -198,7 +198,7 @@ public class WorldJobsTests : GameTest
         Assert.Equal((false, Color.white), (gc.btnRope.activeSelf, icon.color));
         gc = Load();
         rock = Object.FindObjectOfType<TravelRock>();
-        Host.EnterTrigger(gc.pltr.gameObject, rock.GetComponent<Collider>());
+        Host.EnterTrigger(gc.playerTransform.gameObject, rock.GetComponent<Collider>());
         Assert.True(rock.transform.Find("Rope").gameObject.activeSelf && !gc.btnRope.activeSelf);
     }
 
@@ -233,11 +233,11 @@ public class WorldJobsTests : GameTest
     {
         GameController gc = Load();
         PartOfMap part = GameObject.Find("PartOfMap1").GetComponent<PartOfMap>();
-        Host.EnterTrigger(part.gameObject, gc.pltr.GetComponent<Collider>());
+        Host.EnterTrigger(part.gameObject, gc.playerTransform.GetComponent<Collider>());
         Host.Step();
         Assert.True(part == null && part.mapa.activeSelf && !part.partmapa.activeSelf && part.coin.playCount == 1);
         MapaPosition marker = part.mapa.GetComponentInChildren<MapaPosition>();
-        Assert.Equal(new Vector3(gc.pltr.position.x * marker.kx + marker.cx, gc.pltr.position.z * marker.ky + marker.cy, 0), marker.transform.localPosition);
+        Assert.Equal(new Vector3(gc.playerTransform.position.x * marker.kx + marker.cx, gc.playerTransform.position.z * marker.ky + marker.cy, 0), marker.transform.localPosition);
         Load();
         Assert.False(GameObject.Find("Canvas").transform.Find("Map/MapPart1").gameObject.activeSelf);
     }
@@ -247,10 +247,10 @@ public class WorldJobsTests : GameTest
     {
         GameController gc = Load();
         Rain rain = GameObject.Find("Rain").GetComponent<Rain>();
-        gc.pltr.position = new Vector3(0, -10, 0);
+        gc.playerTransform.position = new Vector3(0, -10, 0);
         Host.Step(2);
         Assert.False(rain.prain.gameObject.activeSelf || rain.prain2.isPlaying || rain.prain2.enableEmission);
-        gc.pltr.position = new Vector3(0, 2, 0);
+        gc.playerTransform.position = new Vector3(0, 2, 0);
         Host.Step(2);
         Assert.True(rain.prain.gameObject.activeSelf && rain.prain2.isPlaying);
         rain.timer = 0;
@@ -269,7 +269,7 @@ public class WorldJobsTests : GameTest
     {
         GameController gc = Load();
         Spawn.gameObject.SetActive(false);
-        Collider player = gc.pltr.GetComponent<Collider>();
+        Collider player = gc.playerTransform.GetComponent<Collider>();
         MeteorTrigger meteorTrigger = new GameObject("MeteorTrigger").AddComponent<MeteorTrigger>();
         GameObject meteor = meteorTrigger.meteor = new GameObject("Meteor");
         meteor.SetActive(false);
@@ -318,7 +318,7 @@ public class WorldJobsTests : GameTest
         Assert.Same(button.Harpoon, button.img.sprite);
 
         gc.weaponController.SwitchMeleeTrigger(true);
-        AnimationEventsHelper helper = gc.pltr.gameObject.AddComponent<AnimationEventsHelper>();
+        AnimationEventsHelper helper = gc.playerTransform.gameObject.AddComponent<AnimationEventsHelper>();
         helper.weaponController = gc.weaponController;
         helper.MeleeTriggerOff();
         Assert.False(gc.weaponController.meleeTrigger.enabled);
