@@ -88,14 +88,14 @@ public class BotController : MonoBehaviour
 	/// Таймер, который отвечает за скорость атаки
 	/// </summary>
 	private float attackTimer;
-	private float wtmr;          //  Ожидание после разворота
+	private float turnWaitTimer;          //  Ожидание после разворота
 	private float deadTimer = 7.5f;
-	private float tmr;            //   Интервал изменения действия
+	private float actionTimer;            //   Интервал изменения действия
 
 
 
 
-	private float uwtmr;          //   Таймер нахождения под водой
+	private float underwaterTimer;          //   Таймер нахождения под водой
 	private float lastSeenPlayer;
 
 	private bool canAttack = true;
@@ -103,12 +103,12 @@ public class BotController : MonoBehaviour
 	private BotHealthBar botHealthBar;
 	private Transform playerTransform;
 
-	private Quaternion tq;
+	private Quaternion lastRotation;
 	private AudioSource sound;
 	private new Animator animator;
 	private new Animation animation;
 	private Rigidbody rb;
-	private Vector3 v0;
+	private Vector3 startPosition;
 
 	private float barTimer;
 
@@ -117,7 +117,7 @@ public class BotController : MonoBehaviour
 		HealthCurrent = HealthMax;
 
 		playerTransform = GameController.Instance.playerTransform;
-		tq = transform.rotation;
+		lastRotation = transform.rotation;
 		sound = GetComponent<AudioSource>();
 		if (sound != null && SoundAttack != null && SoundDeath != null && SoundGetHit != null) {
 			hasSound = true;
@@ -149,7 +149,7 @@ public class BotController : MonoBehaviour
 		}
 
 		rb = GetComponent<Rigidbody>();
-		v0 = transform.position;
+		startPosition = transform.position;
 		botHealthBar = gameObject.GetComponentInChildren<BotHealthBar>();
 
 	}
@@ -177,9 +177,9 @@ public class BotController : MonoBehaviour
 		runSpeed = MoveSpeed / 2f;
 	}
 
-	private void ChangeState(BotState a)
+	private void ChangeState(BotState state)
 	{
-		State = a;
+		State = state;
 		if (WithAnimation)
 		{
 			if (State == BotState.Idle)
@@ -283,7 +283,6 @@ public class BotController : MonoBehaviour
 					if (NightVision != null && NightVision.activeSelf)
 					{
 						NightVision.SetActive(false);
-						Damage = Damage;
 					}
 				}
 				else
@@ -291,7 +290,6 @@ public class BotController : MonoBehaviour
 
 					if (NightVision != null && !NightVision.activeSelf)
 					{
-						Damage = Damage;
 						NightVision.SetActive(true);
 					}
 					 
@@ -342,16 +340,16 @@ public class BotController : MonoBehaviour
 					{
 						transform.rotation = Quaternion.Euler(new Vector3(0f, transform.rotation.eulerAngles.y, 0f));
 					}
-					wtmr = wtmr > 0f ? (wtmr - Time.deltaTime) : 0f;
+					turnWaitTimer = turnWaitTimer > 0f ? (turnWaitTimer - Time.deltaTime) : 0f;
 
-					if (wtmr == 0f)
+					if (turnWaitTimer == 0f)
 					{
-						tmr += Time.deltaTime;
-						if (tmr > 2f)
+						actionTimer += Time.deltaTime;
+						if (actionTimer > 2f)
 						{
-							tmr = 0f;
-							int rr = UnityEngine.Random.Range(0, 10);
-							if (rr == 1)
+							actionTimer = 0f;
+							int roll = UnityEngine.Random.Range(0, 10);
+							if (roll == 1)
 							{
 								if (Type != BotType.Animal)
 								{
@@ -362,11 +360,11 @@ public class BotController : MonoBehaviour
 									ChangeState(BotState.Idle);
 								}
 							}
-							else if (rr == 2)
+							else if (roll == 2)
 							{
 								ChangeState(BotState.Run);
 							}
-							else if (rr == 3)
+							else if (roll == 3)
 							{
 								ChangeState(BotState.Walk);
 							}
@@ -380,17 +378,14 @@ public class BotController : MonoBehaviour
 								runSpeed = MoveSpeed;
 								if (Type == BotType.Fish)
 								{
-									Vector3 v1 = transform.position;
-									if (Mathf.Abs((v1.x) - playerTransform.position.x) + Mathf.Abs(transform.position.z - playerTransform.position.z) > 1.5f)
+									if (Mathf.Abs(transform.position.x - playerTransform.position.x) + Mathf.Abs(transform.position.z - playerTransform.position.z) > 1.5f)
 									{
 										RotateToPlayer();
 										turnSpeed = 0f;
 									}
-									Vector3 v11 = transform.position;
-									if (Mathf.Abs((v11.y) - playerTransform.position.y) > 1)
+									if (Mathf.Abs(transform.position.y - playerTransform.position.y) > 1)
 									{
-										Vector3 v12 = transform.position;
-										if (v12.y > playerTransform.position.y)
+										if (transform.position.y > playerTransform.position.y)
 										{
 											rb.AddForce(new Vector3(0, -1.5f, 0));
 										}
@@ -412,8 +407,8 @@ public class BotController : MonoBehaviour
 								{
 									RotateToPlayer();
 								}
-								tq = transform.rotation;
-								transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+								lastRotation = transform.rotation;
+								transform.rotation = Quaternion.Euler(new Vector3(0, lastRotation.eulerAngles.y, 0));
 								attackTimer = (attackTimer > 0f) ? (attackTimer - Time.deltaTime) : 0f;
 								
 
@@ -423,10 +418,10 @@ public class BotController : MonoBehaviour
 									{
 										if (lastSeenPlayer < 0)
 										{
-											wtmr = 2f;
+											turnWaitTimer = 2f;
 											turnSpeed = 0f;
-											tq = transform.rotation;
-											transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+											lastRotation = transform.rotation;
+											transform.rotation = Quaternion.Euler(new Vector3(0, lastRotation.eulerAngles.y, 0));
 											State = BotState.Run;
 										}
 										else
@@ -455,10 +450,10 @@ public class BotController : MonoBehaviour
 										if (canShoot)
 										{
 
-											transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+											transform.rotation = Quaternion.Euler(new Vector3(0, lastRotation.eulerAngles.y, 0));
 											RotateToPlayer();
-											tq = transform.rotation;
-											transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+											lastRotation = transform.rotation;
+											transform.rotation = Quaternion.Euler(new Vector3(0, lastRotation.eulerAngles.y, 0));
 
 											
 
@@ -512,11 +507,11 @@ public class BotController : MonoBehaviour
 							}  //  Нужно было только приблизиться
 							else if (CurrentDistance < DistanceToFollow && BehaviourType == BotAggressiveness.Flee)
 							{
-								transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+								transform.rotation = Quaternion.Euler(new Vector3(0, lastRotation.eulerAngles.y, 0));
 								transform.rotation = Quaternion.LookRotation(-GameController.Instance.playerTransform.position + transform.position, Vector3.up);
 
-								tq = transform.rotation;
-								transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+								lastRotation = transform.rotation;
+								transform.rotation = Quaternion.Euler(new Vector3(0, lastRotation.eulerAngles.y, 0));
 
 								runSpeed = MoveSpeed;
 							}  //  Убегает от игрока
@@ -527,8 +522,7 @@ public class BotController : MonoBehaviour
 						}  //  Если подходит максимальное расстояние
 						if (Type != BotType.Fish)
 						{
-							Vector3 v2 = transform.position;
-							if (v2.y < (WaterHeight - 2.5f))
+							if (transform.position.y < (WaterHeight - 2.5f))
 							{
 								if (BotSpawnPoint.allBots.Contains(this.gameObject))
 								{
@@ -540,8 +534,7 @@ public class BotController : MonoBehaviour
 						}
 						else
 						{
-							Vector3 v2 = transform.position;
-							if (v2.y > WaterHeight)
+							if (transform.position.y > WaterHeight)
 							{
 								transform.position = new Vector3(transform.position.x, WaterHeight, transform.position.z);
 							}
@@ -652,9 +645,9 @@ public class BotController : MonoBehaviour
 
 		GameController.Instance.PlayerXPAdd(Scores);
 
-		foreach (ItemType m in BonusItems)
+		foreach (ItemType item in BonusItems)
 		{
-			GameController.Instance.LootTheItem(m);
+			GameController.Instance.LootTheItem(item);
 		}
 		if (BonusGameObject != null && UnityEngine.Random.Range(0, 100) > 25)
 		{
@@ -730,17 +723,17 @@ public class BotController : MonoBehaviour
 		{
 			if (col.gameObject.layer == LayerMask.NameToLayer("Water") && Type != BotType.Fish)
 			{
-				wtmr = 5f;
+				turnWaitTimer = 5f;
 				turnSpeed = 0f;
-				tq = transform.rotation;
-				transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180f, 0));
+				lastRotation = transform.rotation;
+				transform.rotation = Quaternion.Euler(new Vector3(0, lastRotation.eulerAngles.y + 180f, 0));
 			}
 			else if (!WithAnimation && Type != BotType.Animal)
 			{
-				wtmr = 10f;
+				turnWaitTimer = 10f;
 				turnSpeed = 0f;
-				tq = transform.rotation;
-				transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180f + UnityEngine.Random.Range(-50, 50), 0));
+				lastRotation = transform.rotation;
+				transform.rotation = Quaternion.Euler(new Vector3(0, lastRotation.eulerAngles.y + 180f + UnityEngine.Random.Range(-50, 50), 0));
 			}
 		}
 	}
@@ -751,19 +744,19 @@ public class BotController : MonoBehaviour
 		{
 			if (col.tag == "botBorder" && Type != BotType.Fish)
 			{
-				uwtmr = 0f;
+				underwaterTimer = 0f;
 			}
 		}
 	}
 
 	private void OnCollisionEnter(Collision col)
 	{
-		if (!WithAnimation && Type != BotType.Animal && wtmr == 0f)
+		if (!WithAnimation && Type != BotType.Animal && turnWaitTimer == 0f)
 		{
-			wtmr = 3f;
+			turnWaitTimer = 3f;
 			turnSpeed = 0f;
-			tq = transform.rotation;
-			transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180f + UnityEngine.Random.Range(-50, 50), 0));
+			lastRotation = transform.rotation;
+			transform.rotation = Quaternion.Euler(new Vector3(0, lastRotation.eulerAngles.y + 180f + UnityEngine.Random.Range(-50, 50), 0));
 		}
 	}
 
