@@ -38,20 +38,20 @@ public class BotSpawnPoint : MonoBehaviour
 	public static List<GameObject> allBots;
 
 	private Transform playerTransform;
-	private Transform wtrtr;
+	private Transform waterTransform;
 
 
 	/// <summary>
 	/// Дистанция от точки старта до текущего бота
 	/// </summary>
-	private float d;
+	private float distance;
 	/// <summary>
 	/// Ближайший к точке старта бот
 	/// </summary>
-	private float md;
-	private float t;
-	private GameObject g;
-	private int rnd;
+	private float nearestBotDistance;
+	private float elapsed;
+	private GameObject bot;
+	private int roll;
 
 	/// <summary>
 	/// Определяет максимальное возможное количество ботов на сцене в данное время
@@ -91,18 +91,17 @@ public class BotSpawnPoint : MonoBehaviour
 			return;
 		}
 		playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
-		wtrtr = GameObject.Find("WaterProDaytime").transform;
+		waterTransform = GameObject.Find("WaterProDaytime").transform;
 		bots = new List<GameObject>();
 		if (allBots == null)
 		{
 			allBots = new List<GameObject>();
 		}
-		Vector3 v2 = transform.position;
-		if (v2.y < wtrtr.position.y - 1f)
+		if (transform.position.y < waterTransform.position.y - 1f)
 		{
 			botType = BotType.Fish;
 		}
-		t = UnityEngine.Random.Range(-3f, timer -3f);
+		elapsed = UnityEngine.Random.Range(-3f, timer -3f);
 	}
 
 	private void Update()
@@ -111,14 +110,14 @@ public class BotSpawnPoint : MonoBehaviour
 		{
 			return;
 		}
-		t += Time.deltaTime;
+		elapsed += Time.deltaTime;
 
-		if (t > timer)
+		if (elapsed > timer)
 		{
-			t = 0;
-			rnd = UnityEngine.Random.Range(1, 100);
+			elapsed = 0;
+			roll = UnityEngine.Random.Range(1, 100);
 
-			if (rnd <= randomInstancePercent)
+			if (roll <= randomInstancePercent)
 			{
 
 				CreateBot(botType);
@@ -128,47 +127,47 @@ public class BotSpawnPoint : MonoBehaviour
 
 	private void CreateBot(BotType type)
 	{
-		allBots.RemoveAll(k => k == null);
-		foreach (GameObject k in bots) {
-			if(k == null)
+		allBots.RemoveAll(spawned => spawned == null);
+		foreach (GameObject spawned in bots) {
+			if(spawned == null)
             {
-				allBots.Remove(k);
+				allBots.Remove(spawned);
             }
 		}
 		if (allBots.Count < maxBotsInScene && bots.Count < maxBotsInSpawnPoint) {
-			d = Vector3.Distance(playerTransform.position, transform.position);
-			if (minInstanceDistance < d && d < maxInstanceDistance) {
-				md = 99999f;
+			distance = Vector3.Distance(playerTransform.position, transform.position);
+			if (minInstanceDistance < distance && distance < maxInstanceDistance) {
+				nearestBotDistance = 99999f;
 				for (int j = bots.Count - 1; j >= 0; j--) {
 
 					if (bots[j] != null) {
-						d = Vector3.Distance(bots[j].transform.position, transform.position);
-						if (0.001f < d && d < md) {
-							md = d;
+						distance = Vector3.Distance(bots[j].transform.position, transform.position);
+						if (0.001f < distance && distance < nearestBotDistance) {
+							nearestBotDistance = distance;
 						}
 					} else {
 						bots.RemoveAt(j);
 					}
 				}
 				if (type == BotType.Fish && UnityEngine.Random.Range(0, 100) < 90) {
-					md = 0f;
+					nearestBotDistance = 0f;
 				}
-				if (md > 8f) {
+				if (nearestBotDistance > 8f) {
 					if (type == BotType.Fish) {
-						g = Instantiate(botFishes[UnityEngine.Random.Range(0, botFishes.Length)], new Vector3(transform.position.x, UnityEngine.Random.Range(transform.position.y - 5, transform.position.y + 45), transform.position.z), Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(0, 359), 0)));
+						bot = Instantiate(botFishes[UnityEngine.Random.Range(0, botFishes.Length)], new Vector3(transform.position.x, UnityEngine.Random.Range(transform.position.y - 5, transform.position.y + 45), transform.position.z), Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(0, 359), 0)));
 					} else if (type == BotType.Animal) {
-						 g = Instantiate(botAnimals[UnityEngine.Random.Range(0, botAnimals.Length)], transform.position + new Vector3(0,1,0), Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(0, 359), 0)));
+						 bot = Instantiate(botAnimals[UnityEngine.Random.Range(0, botAnimals.Length)], transform.position + Vector3.up, Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(0, 359), 0)));
 					} else if (type == BotType.Bird) {
-						 g = Instantiate(botBirds[UnityEngine.Random.Range(0, botBirds.Length)], transform.position + new Vector3(0,UnityEngine.Random.Range(5f, 10f),0), Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(0, 359), 0)));
+						 bot = Instantiate(botBirds[UnityEngine.Random.Range(0, botBirds.Length)], transform.position + new Vector3(0,UnityEngine.Random.Range(5f, 10f),0), Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(0, 359), 0)));
 					}
-					g.transform.SetParent(transform);
-					if(g.GetComponent<BotController>()) {
-						g.GetComponent<BotController>().parentpoint = this;
+					bot.transform.SetParent(transform);
+					if(bot.GetComponent<BotController>()) {
+						bot.GetComponent<BotController>().parentpoint = this;
 					} else {
-						Destroy(g);
+						Destroy(bot);
 					}
-					bots.Add(g);
-					allBots.Add(g);
+					bots.Add(bot);
+					allBots.Add(bot);
 				}
 			}
 		}
