@@ -10,7 +10,7 @@ public class BotSimpleFish : MonoBehaviour
 	private bool isFar;
 	private const int STEPS_DELAY = 5;
 
-	private int k;
+	private int steps;
 
 	public float maxDistanceFromStartPoint = 8f;
 
@@ -20,16 +20,15 @@ public class BotSimpleFish : MonoBehaviour
 	{
 
 		startPoint = transform.position;
-		direction = Vector3.forward;
 		direction = Vector3.right;
 	}
 
 	private void Update()
 	{
-		k++;
-		if (k > 5)
+		steps++;
+		if (steps > STEPS_DELAY)
 		{
-			k = 0;
+			steps = 0;
 			distanceFromStartPoint = (transform.position - startPoint).magnitude;
 			if (distanceFromStartPoint < maxDistanceFromStartPoint)
 			{
