@@ -248,10 +248,10 @@ public class GameController : MonoBehaviour
         playerXPtogetLVL = (int) (playerLVL * Mathf.Sqrt (playerLVL)) * 15;
         playerXPtogetLVLprev = (int) ((playerLVL - 1) * Mathf.Sqrt (playerLVL - 1)) * 15;
 
-        float tt = !PlayerPrefs.HasKey ("daytime")
+        float dayTime = !PlayerPrefs.HasKey ("daytime")
             ? GameObject.Find ("DayNightSurvival").GetComponent<DayNightSurvival> ().offsetDayInGrad
             : PlayerPrefs.GetFloat ("daytime");
-        GameObject.Find ("DayNightSurvival").GetComponent<DayNightSurvival> ().stime = tt;
+        GameObject.Find ("DayNightSurvival").GetComponent<DayNightSurvival> ().stime = dayTime;
 
         foreach (Slot s in Enum.GetValues (typeof (Slot)))
         {
@@ -309,10 +309,10 @@ public class GameController : MonoBehaviour
                         {
                             if (PlayerPrefs.HasKey ("PRZ"))
                             {
-                                Vector3 ppp = new Vector3 (PlayerPrefs.GetInt ("PPX"), PlayerPrefs.GetInt ("PPY") + 1, PlayerPrefs.GetInt ("PPZ"));
-                                Vector3 prr = new Vector3 (PlayerPrefs.GetInt ("PRX"), PlayerPrefs.GetInt ("PRY"), PlayerPrefs.GetInt ("PRZ"));
-                                GameObject.Find ("FPSController").transform.position = ppp + new Vector3 (0, 0.1f, 0);
-                                GameObject.Find ("FPSController").transform.rotation = Quaternion.Euler (prr);
+                                Vector3 position = new Vector3 (PlayerPrefs.GetInt ("PPX"), PlayerPrefs.GetInt ("PPY") + 1, PlayerPrefs.GetInt ("PPZ"));
+                                Vector3 rotation = new Vector3 (PlayerPrefs.GetInt ("PRX"), PlayerPrefs.GetInt ("PRY"), PlayerPrefs.GetInt ("PRZ"));
+                                GameObject.Find ("FPSController").transform.position = position + new Vector3 (0, 0.1f, 0);
+                                GameObject.Find ("FPSController").transform.rotation = Quaternion.Euler (rotation);
                             }
                         }
                     }
@@ -352,19 +352,19 @@ public class GameController : MonoBehaviour
 
     public void SaveAllItems()
     {
-        Vector3 pp = GameObject.Find ("FPSController").transform.position;
-        Vector3 pr = GameObject.Find("FPSController").transform.rotation.eulerAngles;
+        Vector3 position = GameObject.Find ("FPSController").transform.position;
+        Vector3 rotation = GameObject.Find("FPSController").transform.rotation.eulerAngles;
 
-        PlayerPrefs.SetInt ("PPX", (int) pp.x);
-        PlayerPrefs.SetInt ("PPY", (int) pp.y);
-        PlayerPrefs.SetInt ("PPZ", (int) pp.z);
+        PlayerPrefs.SetInt ("PPX", (int) position.x);
+        PlayerPrefs.SetInt ("PPY", (int) position.y);
+        PlayerPrefs.SetInt ("PPZ", (int) position.z);
 
-        PlayerPrefs.SetInt ("PRX", (int) pr.x);
-        PlayerPrefs.SetInt ("PRY", (int) pr.y);
-        PlayerPrefs.SetInt ("PRZ", (int) pr.z);
+        PlayerPrefs.SetInt ("PRX", (int) rotation.x);
+        PlayerPrefs.SetInt ("PRY", (int) rotation.y);
+        PlayerPrefs.SetInt ("PRZ", (int) rotation.z);
 
-		var y = FindObjectOfType<SwimmingController>().inWater;
-		 if(y) {
+		var inWater = FindObjectOfType<SwimmingController>().inWater;
+		 if(inWater) {
 
 			 PlayerPrefs.SetInt ("inWater", 1);
 		 	 }
@@ -498,13 +498,13 @@ public class GameController : MonoBehaviour
 
     private GameObject CreateObject(ItemType it, GameObject go, Quaternion q, Vector3 voffset, bool isBuild = false, int type = -1)
     {
-        if ((go != null))
+        if (go != null)
         {
             isBuild = true;
             //Создаем объект go
             go = Instantiate(go,
 				(hitInfo.point + playerController.transform.forward),
-                go.transform.rotation) as GameObject;
+                go.transform.rotation);
             creator.UpdateObj2(go, ItemsSetup.Instance.itemsDictionary[it].buildMode);
         }
         else
@@ -520,9 +520,9 @@ public class GameController : MonoBehaviour
             if (type >= 0)
             {
                 creator.obj = go;
-                btnCreator.transform.localScale = new Vector3(1, 1, 1);
-                btnCreatorCancel.transform.localScale = new Vector3(1, 1, 1);
-                Slider.transform.localScale = new Vector3(1, 1, 1);
+                btnCreator.transform.localScale = Vector3.one;
+                btnCreatorCancel.transform.localScale = Vector3.one;
+                Slider.transform.localScale = Vector3.one;
                 creator.objtype = it;
             }
         }
@@ -543,7 +543,7 @@ public class GameController : MonoBehaviour
             ItemStats item = ItemsSetup.Instance.itemsDictionary[type];
             if (Physics.Raycast(playerController.transform.position, Vector3.down, out hitInfo))
             {
-                CreateObject (item.type, item.prefab, item.prefab.transform.rotation, new Vector3 (0f, 0f, 0f), true, 1);
+                CreateObject (item.type, item.prefab, item.prefab.transform.rotation, Vector3.zero, true, 1);
             }
         }
     }
@@ -566,41 +566,41 @@ public class GameController : MonoBehaviour
     {
         if (lootsInRange.Count(l => l != null) > 0)
         {
-            Collider co = lootsInRange.FirstOrDefault(l => l != null);
-            LootItem li = co.GetComponent<LootItem> ();
-            if (li != null)
+            Collider lootCollider = lootsInRange.FirstOrDefault(l => l != null);
+            LootItem loot = lootCollider.GetComponent<LootItem> ();
+            if (loot != null)
             {
-                if (!li.IsMoneyTresure)
+                if (!loot.IsMoneyTresure)
                 {
-                    if (li.doDestroyObject)
+                    if (loot.doDestroyObject)
                     {
                         weaponController.playingPanel.SetActive(true);
 
-                        if (li.type == ItemType.Fish)
+                        if (loot.type == ItemType.Fish)
                         {
                             if (Random.Range(0, 100) < 20)
                             {
-                                LootTheItem (li);
+                                LootTheItem (loot);
                             }
                         }
                         else
                         {
-                            for (int j = 0; j < li.whatToLoot.Count; j++)
+                            for (int j = 0; j < loot.whatToLoot.Count; j++)
                             {
-                                int prib = li.startCount[j];
-                                for (int i = li.startCount [j]; i < li.whatToLoot [j].count; i++)
+                                int amount = loot.startCount[j];
+                                for (int i = loot.startCount [j]; i < loot.whatToLoot [j].count; i++)
                                 {
-                                    if (Random.Range (0, 100) < li.P[j])
+                                    if (Random.Range (0, 100) < loot.P[j])
                                     {
-                                        prib++;
+                                        amount++;
                                     }
                                 }
-                                LootTheItem (li.whatToLoot [j].type, prib);
+                                LootTheItem (loot.whatToLoot [j].type, amount);
                             }
                         }
                         SetPause(false);
-                        if (!li.IsWater) {
-                           Destroy(li.gameObject);
+                        if (!loot.IsWater) {
+                           Destroy(loot.gameObject);
                         }
                         btnLoot.SetActive (false);
                     }
@@ -609,24 +609,24 @@ public class GameController : MonoBehaviour
                         SetPause(true);
                         weaponController.BoxPanel.SetActive(true);
                         weaponController.playingPanel.SetActive(false);
-                        Loot2backpack(li);
+                        Loot2backpack(loot);
                         btnLoot.SetActive (false);
                     }
                 }
                 else
                 {
-                    scores += li.money;
+                    scores += loot.money;
                     UpdateBulletsAsMoney ();
                 }
             }
 
             if (canloot)
             {
-                if ((li == null) || (li.isFinite))
+                if ((loot == null) || (loot.isFinite))
                 {
-                    if (lootsInRange.Contains(co))
+                    if (lootsInRange.Contains(lootCollider))
                     {
-                        lootsInRange.Remove(co);
+                        lootsInRange.Remove(lootCollider);
                     }
                 }
                 if (lootsInRange.Count <= 0)
@@ -652,15 +652,15 @@ public class GameController : MonoBehaviour
         ShopPack.Instance.MaxSize = item.MaxSize;
         ShopPack.Instance.CurrentSize = item.CurrenSize;
         InventoryBackpackBox.Instance.GatherAllitem();
-        ItemType[] mas = new ItemType[item.whatToLoot.Count];
-        int[] kol = new int[item.whatToLoot.Count];
+        ItemType[] types = new ItemType[item.whatToLoot.Count];
+        int[] counts = new int[item.whatToLoot.Count];
         for (int i = 0; i < item.whatToLoot.Count; i++)
         {
             print(item.whatToLoot[i].type);
-            mas[i] = item.whatToLoot[i].type;
-            kol[i] = item.whatToLoot[i].count;
+            types[i] = item.whatToLoot[i].type;
+            counts[i] = item.whatToLoot[i].count;
         }
-        Loot2backpack(mas, kol);
+        Loot2backpack(types, counts);
     }
     public void Loot2backpack(ItemType[] type, int[] count)
     {
@@ -796,7 +796,7 @@ public class GameController : MonoBehaviour
     {
         WeaponsStrenght.Instance.screenItem.ToolImage.sprite = ItemsSetup.Instance.itemsDictionary[type].inventoryItemSprite;
         InventoryItem item = InventoryBackpack.Instance.itemsDictionary[type];
-        InventoryItem copy = Instantiate(item) as InventoryItem;
+        InventoryItem copy = Instantiate(item);
         copy.parentInventory = InventoryBackpack.Instance;
         InventoryEquipped.Instance.AddItem(copy);
         weaponController.ChangeWeaponTo(type);
@@ -892,12 +892,12 @@ public class GameController : MonoBehaviour
         SetPause (!on);
         ScreenGameGUI.SetActive (!on);
         intro.SetActive (on);
-        Color vt = Color.white;
+        Color joystickColor = Color.white;
         if (on)
         {
-            vt.a = 0;
+            joystickColor.a = 0;
         }
-        joy.transform.GetChild(0).GetComponent<Image>().color = vt;
+        joy.transform.GetChild(0).GetComponent<Image>().color = joystickColor;
     }
 
     public void OpenTutor()
@@ -1013,7 +1013,7 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetString ("tutor", "true");
         PlayerPrefs.SetInt ("t", 1);
 
-        cccrtb = true;
+        reloadPending = true;
 
         if (isAds)
         {
@@ -1058,8 +1058,8 @@ public class GameController : MonoBehaviour
 
     private int pauseCounter;
     private bool doMakeBots;
-    private float cccrt;
-    private bool cccrtb;
+    private float reloadTimer;
+    private bool reloadPending;
     private GameObject go;
     private float ktk;
     private float ktk2;
@@ -1162,14 +1162,14 @@ public class GameController : MonoBehaviour
 	{
 	    playerData.UpdateAds ();
 		CheckBulletsAsMoney ();
-        if (cccrtb)
+        if (reloadPending)
         {
-            cccrt += Time.unscaledDeltaTime;
-            if (cccrt > 0.7f)
+            reloadTimer += Time.unscaledDeltaTime;
+            if (reloadTimer > 0.7f)
             {
                 Application.LoadLevel ("game");
                 Time.timeScale = 1f;
-                cccrtb = false;
+                reloadPending = false;
             }
         }
     }
