@@ -9,9 +9,9 @@ public class PlayerController : MonoBehaviour {
     public bool isActive;
     public int money;
     public Text[] wtxt;
-    private WeaponController wc;
+    private WeaponController weaponController;
     public PlayerData playerData;
-    private bool Water;
+    private bool inWater;
     public float weight;
     public FirstPersonController fps;
     public bool inboat;
@@ -20,7 +20,7 @@ public class PlayerController : MonoBehaviour {
     void Start () {
         isActive = true;
 
-        wc = GetComponent<WeaponController>();
+        weaponController = GetComponent<WeaponController>();
 
         money = PlayerPrefs.HasKey("money") == false ? 300 : PlayerPrefs.GetInt("money");
         UpdateScore ();
@@ -37,12 +37,12 @@ public class PlayerController : MonoBehaviour {
 
     IEnumerator UpdateWGUIALL () {
         yield return new WaitForSeconds (0.25f);
-        for (int a = 0; a < 7; a++) {
-            wtxt[a].text = wc.weapons[a].bulletsInMag.ToString() + "/" + (wc.weapons[a].bulletsMag * wc.weapons[a].bulletsMagSize).ToString();
+        for (int i = 0; i < 7; i++) {
+            wtxt[i].text = weaponController.weapons[i].bulletsInMag.ToString() + "/" + (weaponController.weapons[i].bulletsMag * weaponController.weapons[i].bulletsMagSize).ToString();
         }
     }
     public void UpdateWGUI () {
-        wtxt[wc.currentWeaponId].text = wc.weapons[wc.currentWeaponId].bulletsInMag.ToString() + "/" + (wc.weapons[wc.currentWeaponId].bulletsMag * wc.weapons[wc.currentWeaponId].bulletsMagSize).ToString();
+        wtxt[weaponController.currentWeaponId].text = weaponController.weapons[weaponController.currentWeaponId].bulletsInMag.ToString() + "/" + (weaponController.weapons[weaponController.currentWeaponId].bulletsMag * weaponController.weapons[weaponController.currentWeaponId].bulletsMagSize).ToString();
     }
     void Update () {
         if (Time.frameCount % 20 == 0) {
@@ -94,7 +94,7 @@ public class PlayerController : MonoBehaviour {
     }
     public void OnTriggerEnter (Collider Coll) {
         if (Coll.gameObject.layer == LayerMask.NameToLayer ("Water")) {
-            Water = true;
+            inWater = true;
         }
         if (Coll.CompareTag ("Loot")) {
             GameController.Instance.ProcessLoot (Coll, true);
@@ -118,7 +118,7 @@ public class PlayerController : MonoBehaviour {
 
     public void OnTriggerExit (Collider Coll) {
         if (Coll.gameObject.layer == LayerMask.NameToLayer ("Water")) {
-            Water = false;
+            inWater = false;
         }
         if (Coll.CompareTag ("Loot")) {
             GameController.Instance.ProcessLoot (Coll, false);

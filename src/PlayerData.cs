@@ -85,7 +85,7 @@ public class PlayerData : MonoBehaviour
 
   public float lastHealth;
   public bool isAttack = false;
-  private float adstime = 0;
+  private float adsTimer = 0;
   public float lastAttack = 0;
   private float attacktimer;
   public UnderwaterCamera underwaterCamera;
@@ -190,11 +190,11 @@ public class PlayerData : MonoBehaviour
 
   public void UpdateAds()
   {
-    adstime += Time.unscaledDeltaTime;
+    adsTimer += Time.unscaledDeltaTime;
     lastAttack += Time.unscaledDeltaTime;
-    if (adstime >= 180f && lastAttack > 10f && !this.isAttack)
+    if (adsTimer >= 180f && lastAttack > 10f && !this.isAttack)
     {
-      adstime = 0;
+      adsTimer = 0;
       CUqenVz94334153FpaK7405rCioNsULanBYS.Instance.Show();
     }
     if (isAttack)
@@ -353,13 +353,13 @@ public class PlayerData : MonoBehaviour
   {
     this.lastAttack = 0f;
     Debug.Log("DAMAGE");
-    float da = amount;
+    float damage = amount;
     if (useResistance)
     {
-      da *= (1f - resistanceCurrent);
+      damage *= (1f - resistanceCurrent);
     }
 
-    ChangeHealth(da);
+    ChangeHealth(damage);
   }
 
   public void ChangeEnergy(float amount)
@@ -373,9 +373,9 @@ public class PlayerData : MonoBehaviour
 
   public void UpdateWeaponBullet()
   {
-    int bigcount = wc.weapons[numberofweapon].bulletsInMag;
-    int maxcount = wc.weapons[numberofweapon].bulletsMag * wc.weapons[numberofweapon].bulletsMagSize;
-    WeaponStats.text = bigcount.ToString() + " / " + maxcount.ToString();
+    int loadedCount = wc.weapons[numberofweapon].bulletsInMag;
+    int spareCount = wc.weapons[numberofweapon].bulletsMag * wc.weapons[numberofweapon].bulletsMagSize;
+    WeaponStats.text = loadedCount.ToString() + " / " + spareCount.ToString();
   }
 
   public void ChangeFulness(float amount)
@@ -454,7 +454,7 @@ public class PlayerData : MonoBehaviour
     }
   }
 
-  public void ChangeMaxStats(float health, float energy, float warm, float warmCoaf, float _resistance, int AddSlot)
+  public void ChangeMaxStats(float health, float energy, float warm, float warmCoaf, float resistance, int AddSlot)
   {
     healthMax += health;
     energyMax += energy;
@@ -467,7 +467,7 @@ public class PlayerData : MonoBehaviour
     {
       barWarm.SetMax((int)warmmax);
     }
-    resistanceRaw += _resistance;
+    resistanceRaw += resistance;
     resistanceCurrent = Mathf.Clamp(resistanceRaw, 0f, resistanceMax);
   }
 }
