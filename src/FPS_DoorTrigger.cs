@@ -17,15 +17,15 @@ public class FPS_DoorTrigger : MonoBehaviour {
         // Needs both triggers under one parent. If the first one found is on the other side, it is
         // the partner; otherwise the second is. For example, [self inside, outside] picks the
         // outside one.
-        FPS_DoorTrigger[] objArray = transform.parent.GetComponentsInChildren<FPS_DoorTrigger>();
+        FPS_DoorTrigger[] doorTriggers = transform.parent.GetComponentsInChildren<FPS_DoorTrigger>();
 
-        if (objArray[0].isExternal != isExternal)
+        if (doorTriggers[0].isExternal != isExternal)
         {
-            oppositeSide = objArray[0];
+            oppositeSide = doorTriggers[0];
         }
         else
         {
-            oppositeSide = objArray[1];
+            oppositeSide = doorTriggers[1];
         }
     }
 

@@ -73,16 +73,16 @@ public class UnderwaterBaseConstructor : MonoBehaviour
         GameObject building = ItemsSetup.Instance.itemsDictionary[type].prefab;
         CurrentBaseModule = building;
         Destroy(CurrentBaseModuleModel);
-        CurrentBaseModuleModel = Instantiate(CurrentBaseModule, Source.position, Quaternion.identity) as GameObject;
+        CurrentBaseModuleModel = Instantiate(CurrentBaseModule, Source.position, Quaternion.identity);
         SetDoor();
         // Zeroing the rotation first makes the door's world angles equal its angles within the
         // module, and these are then added to Source's.
         CurrentBaseModuleModel.transform.eulerAngles = Vector3.zero;
         CurrentBaseModuleModel.transform.eulerAngles = CurrentDoor.transform.eulerAngles + Source.transform.eulerAngles; // для того чтоб все двери рассматривались как двери расположенные сзади. таким образом против часовой к нам поворачивается задняя дверь
-        // v is the module centre relative to the chosen door. A door at (0,0,2) from the centre
-        // gives v of (0,0,-2), so the module ends 2 units back and the door sits on Source.
-        Vector3 v = CurrentBaseModuleModel.transform.position - CurrentDoor.position;
-        CurrentBaseModuleModel.transform.position = Source.transform.position + v;
+        // offset is the module centre relative to the chosen door. A door at (0,0,2) from the centre
+        // gives an offset of (0,0,-2), so the module ends 2 units back and the door sits on Source.
+        Vector3 offset = CurrentBaseModuleModel.transform.position - CurrentDoor.position;
+        CurrentBaseModuleModel.transform.position = Source.transform.position + offset;
     }
 
     public void DeleteModule()
@@ -135,9 +135,9 @@ public class UnderwaterBaseConstructor : MonoBehaviour
 
     }
 
-    public void RotateModule(int Right)
+    public void RotateModule(int step)
     {
-        ConnectedDoor = ConnectedDoor + Right;
+        ConnectedDoor = ConnectedDoor + step;
         SelectModule(0);
     }
 
