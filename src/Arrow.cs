@@ -19,23 +19,23 @@ public class Arrow : MonoBehaviour {
     /// Starts at -1 and only decreases, so it stays negative; once it drops below -100, about 99
     /// seconds later, Update destroys parentObject: the holder before the shot, the arrow after it.
     /// </summary>
-    float tdestr;
+    float lifeTimer;
 
     void Awake() {
-        tdestr = -1;
+        lifeTimer = -1;
         coll = GetComponent<Collider>();
         rbody = GetComponent<Rigidbody>();
         force = GetComponent<ConstantForce>();
         parentObject = transform.parent.gameObject;
     }
     void Update() {
-        tdestr -= Time.deltaTime;
+        lifeTimer -= Time.deltaTime;
         if (hasHit) {
             destroyTimer -= Time.deltaTime;
             if (destroyTimer <= 0f)
                 Destroy(parentObject);
         }
-        if (tdestr < -100) {
+        if (lifeTimer < -100) {
             Destroy(parentObject);
         }
     }
@@ -66,16 +66,16 @@ public class Arrow : MonoBehaviour {
     }
 
     public void OnCollisionEnter(Collision other) {
-        if (tdestr < 0) {
+        if (lifeTimer < 0) {
             if (other.gameObject.tag == "Animal") {
-                BotController zombie = other.gameObject.GetComponent<BotController>();
-                if (zombie != null) {
+                BotController bot = other.gameObject.GetComponent<BotController>();
+                if (bot != null) {
                     // The upper bound is exclusive for integers: a damage of 20 gives 10 to 19.
                     int realdamage = Random.Range(damage / 2, damage);
-                    zombie.GetHit(realdamage);
-                    BotController hitted = other.gameObject.GetComponent<BotController>();
-                    if (hitted != null && hitted.gameObject != null)
-                        transform.parent = hitted.gameObject.transform;
+                    bot.GetHit(realdamage);
+                    BotController hitBot = other.gameObject.GetComponent<BotController>();
+                    if (hitBot != null && hitBot.gameObject != null)
+                        transform.parent = hitBot.gameObject.transform;
                     else
                         transform.parent = other.transform;
                 }

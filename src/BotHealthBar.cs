@@ -34,7 +34,7 @@ public class BotHealthBar : MonoBehaviour {
 	
         if(barRenderer.isVisible)
         {
-            percent = (float)bot.HealthCurrent / bot.HealthMax;
+            percent = bot.HealthCurrent / bot.HealthMax;
             barIndicatorTransform.localScale = new Vector3(percent, barIndicatorTransform.localScale.y, barIndicatorTransform.localScale.z);
             barBackTransform.localScale = new Vector3(1 - percent, barIndicatorTransform.localScale.y, barIndicatorTransform.localScale.z);
             

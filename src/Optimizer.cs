@@ -5,45 +5,45 @@ public class Optimizer : MonoBehaviour
 	public float dist;
 	public int steps;
 	public string tag;
-	private int x;
+	private int index;
 	
-	private float d;
+	private float sqrDistance;
 	private float dx;
-	private float dy;
+	private float dz;
 		
-	private GameObject[] gos;
+	private GameObject[] objects;
 
 	void Start ()
 	{
-		gos = GameObject.FindGameObjectsWithTag(tag);
+		objects = GameObject.FindGameObjectsWithTag(tag);
 	}
 	void Update () 
 	{
 		for(int i = 0; i < steps; i++)
 		{			
-			x++;
-			if (x >= gos.Length) 
+			index++;
+			if (index >= objects.Length) 
 			{
-				x = 0;
+				index = 0;
 			}
 			
-			if(gos[x] != null)
+			if(objects[index] != null)
 			{
-				dx = transform.position.x - gos [x].transform.position.x;
-				dy = transform.position.z - gos [x].transform.position.z;
-				d = dx * dx + dy * dy;
-				if (d < dist) 
+				dx = transform.position.x - objects [index].transform.position.x;
+				dz = transform.position.z - objects [index].transform.position.z;
+				sqrDistance = dx * dx + dz * dz;
+				if (sqrDistance < dist) 
 				{
-					if (!gos [x].activeSelf)
+					if (!objects [index].activeSelf)
 					{
-						gos [x].SetActive (true);
+						objects [index].SetActive (true);
 					}
 				} 
 				else
 				{
-					if (gos[x].activeSelf)
+					if (objects[index].activeSelf)
 					{
-						gos [x].SetActive (false);
+						objects [index].SetActive (false);
 					}
 				}
 			}

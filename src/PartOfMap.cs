@@ -7,19 +7,19 @@ public class PartOfMap : MonoBehaviour
 	public GameObject partmapa;
 	public AudioSource coin;
 	
-	private float t=0;
+	private float elapsed=0;
 	
-	private float vy;
+	private float startY;
 	
 	void Awake () 
 	{
-		vy = transform.position.y;
+		startY = transform.position.y;
 	}
 	
 	void Update () 
 	{
-		t += Time.deltaTime;
-		transform.position = new Vector3 (transform.position.x, vy + Mathf.Sin (t * 7) * 0.15f, transform.position.z);
+		elapsed += Time.deltaTime;
+		transform.position = new Vector3 (transform.position.x, startY + Mathf.Sin (elapsed * 7) * 0.15f, transform.position.z);
 		
 	}
 	

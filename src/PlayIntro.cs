@@ -2,20 +2,20 @@ using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 
 public class PlayIntro : MonoBehaviour {
-    public BlurOptimized bo;
-    public Animator a;
+    public BlurOptimized blur;
+    public Animator animator;
 	// Use this for initialization
 	void Start () {
-        bo = GetComponent<BlurOptimized>();
-        a = GetComponent<Animator>();
+        blur = GetComponent<BlurOptimized>();
+        animator = GetComponent<Animator>();
 	}
 
 	public void FinishCamera () {
-        if (bo != null) {
-            Destroy(bo);
+        if (blur != null) {
+            Destroy(blur);
         }
-        if (a != null) {
-            Destroy(a);
+        if (animator != null) {
+            Destroy(animator);
         }
         Destroy(this);
     }

@@ -9,7 +9,7 @@ public class Rain : MonoBehaviour
   public UnderwaterCamera underwater;
 
   public bool on = true;
-  private float t;
+  private float elapsed;
   public float timer = 0.25f;
 
   void Awake()
@@ -20,7 +20,7 @@ public class Rain : MonoBehaviour
 
   void Update()
   {
-    t += Time.deltaTime;
+    elapsed += Time.deltaTime;
     if (on)
     {
 
@@ -42,9 +42,9 @@ public class Rain : MonoBehaviour
       }
       this.prain.transform.position = new Vector3(this.trCamera.position.x, 195, this.trCamera.position.z);
       this.aus.volume = 1;
-      if (t >= timer)
+      if (elapsed >= timer)
       {
-        t = 0;
+        elapsed = 0;
         timer = UnityEngine.Random.Range(30, 180);
         this.prain.enableEmission = false;
         this.prain2.enableEmission = false;
@@ -53,9 +53,9 @@ public class Rain : MonoBehaviour
     }
     else
     {
-      if (t >= timer)
+      if (elapsed >= timer)
       {
-        t = 0;
+        elapsed = 0;
         timer = UnityEngine.Random.Range(30, 60);
         on = true;
         this.prain.enableEmission = true;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class RandomRain : MonoBehaviour
 {
   public float timer = 60f;
-  private float t;
+  private float elapsed;
 
   private Rain rain;
 
@@ -14,10 +14,10 @@ public class RandomRain : MonoBehaviour
 
   void Update()
   {
-    t += Time.deltaTime;
-    if (t > timer)
+    elapsed += Time.deltaTime;
+    if (elapsed > timer)
     {
-      t = 0;
+      elapsed = 0;
       rain.on = !rain.on;
       if(rain.on)
       {
