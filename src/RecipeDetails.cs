@@ -95,17 +95,17 @@ public class RecipeDetails : MonoBehaviour
     {
       ingredients[i].UpdateCount();
     }
-    int recl = recipe.ingredients.Length;
-    for (int atls = 0; atls < recipe.needItems.Length; atls++)
+    int ingredientCount = recipe.ingredients.Length;
+    for (int toolIndex = 0; toolIndex < recipe.needItems.Length; toolIndex++)
     {
-      ingredients[atls + recl].UpdateContains();
-      if (ingredients[atls + recl].isEnough)
+      ingredients[toolIndex + ingredientCount].UpdateContains();
+      if (ingredients[toolIndex + ingredientCount].isEnough)
       {
         for (int j = 0; j < recipe.needItems.Length; j++)
         {
-          ingredients[j + recl].gameObject.SetActive(false);
+          ingredients[j + ingredientCount].gameObject.SetActive(false);
         }
-        ingredients[atls + recl].gameObject.SetActive(true);
+        ingredients[toolIndex + ingredientCount].gameObject.SetActive(true);
         break;
       }
     }
@@ -127,14 +127,14 @@ public class RecipeDetails : MonoBehaviour
         {
           if (InventoryBackpack.Instance.itemsDictionary.ContainsKey(recipe.needItems[k]))
           {
-            int w = GameController.Instance.weaponController.GetNumber(recipe.needItems[k]);
-            Weapon weap = GameController.Instance.weaponController.weapons[w];
-            weap.Durability = weap.Durability - 5;
-            if (weap.Durability <= 0)
+            int weaponIndex = GameController.Instance.weaponController.GetNumber(recipe.needItems[k]);
+            Weapon weapon = GameController.Instance.weaponController.weapons[weaponIndex];
+            weapon.Durability = weapon.Durability - 5;
+            if (weapon.Durability <= 0)
             {
-              weap.Durability = weap.DurabilityMax;
-              GameController.Instance.ConsumeItem(weap.itemType);
-              if (GameController.Instance.weaponController.currentWeaponType == weap.itemType && !InventoryBackpack.Instance.itemsDictionary.ContainsKey(weap.itemType))
+              weapon.Durability = weapon.DurabilityMax;
+              GameController.Instance.ConsumeItem(weapon.itemType);
+              if (GameController.Instance.weaponController.currentWeaponType == weapon.itemType && !InventoryBackpack.Instance.itemsDictionary.ContainsKey(weapon.itemType))
               {
                 GameController.Instance.Equip(ItemType.Fists);
               }

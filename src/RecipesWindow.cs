@@ -96,9 +96,9 @@ public class RecipesWindow : MonoBehaviour
     foreach (RecipeItem item in recipeItems)
     {
       bool flag = true;
-      foreach (CraftingIngredient ca in item.craftingRecipe.ingredients)
+      foreach (CraftingIngredient ingredient in item.craftingRecipe.ingredients)
       {
-        if (!InventoryBackpack.Instance.itemsDictionary.ContainsKey(ca.type) || ca.count > InventoryBackpack.Instance.itemsDictionary[ca.type].count )
+        if (!InventoryBackpack.Instance.itemsDictionary.ContainsKey(ingredient.type) || ingredient.count > InventoryBackpack.Instance.itemsDictionary[ingredient.type].count )
         {
           flag = false;
           break;
@@ -106,9 +106,9 @@ public class RecipesWindow : MonoBehaviour
       }
       if (flag)
       {
-        foreach (ItemType reIt in item.craftingRecipe.needItems)
+        foreach (ItemType tool in item.craftingRecipe.needItems)
         {
-          if (!InventoryBackpack.Instance.itemsDictionary.ContainsKey(reIt))
+          if (!InventoryBackpack.Instance.itemsDictionary.ContainsKey(tool))
           {
             flag = false;
             break;
@@ -117,7 +117,6 @@ public class RecipesWindow : MonoBehaviour
       }
       var colors = item.button.colors;
       {
-        var tmpgb = item.GetComponent<Image>().sprite;
         colors.normalColor = (!flag) ? inactiveColor : activeColor;
         colors.highlightedColor = colors.normalColor;
         item.button.colors = colors;
