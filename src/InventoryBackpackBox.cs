@@ -66,7 +66,7 @@ public class InventoryBackpackBox : InventoryPanel
 		RemoveItem(type, true);
 	}
 
-	public void RemoveItem(ItemType type, bool a)
+	public void RemoveItem(ItemType type, bool whole)
 	{
 		if(itemsDictionary.ContainsKey(type))
 		{

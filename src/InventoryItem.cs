@@ -107,7 +107,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 				Canvas canvas = FindObjectOfType<Canvas>();
 				GameObject floatingParent = new GameObject("floatingParent");
 				floatingParent.transform.SetParent(canvas.transform, false);
-				RectTransform floatingParentRectTransform = floatingParent.AddComponent<RectTransform>();
+				floatingParent.AddComponent<RectTransform>();
 				_floatingParent = floatingParent.transform;
 			}
 			return _floatingParent;

@@ -31,25 +31,25 @@ public class ItemsSetup : MonoBehaviour
 			if(_itemsDictionary == null)
 			{
 				_itemsDictionary = new Dictionary<ItemType, ItemStats>();
-				foreach(ItemStats itemHD in weapons)
+				foreach(ItemStats item in weapons)
 				{
-					_itemsDictionary.Add(itemHD.type, itemHD);
+					_itemsDictionary.Add(item.type, item);
 				}
-				foreach(FoodStats itemHD in foods)
+				foreach(FoodStats item in foods)
 				{
-					_itemsDictionary.Add(itemHD.type, itemHD);
+					_itemsDictionary.Add(item.type, item);
 				}
-				foreach(ItemStats itemHD in others)
+				foreach(ItemStats item in others)
 				{
-					_itemsDictionary.Add(itemHD.type, itemHD);
+					_itemsDictionary.Add(item.type, item);
 				}
-				foreach(ClothesStats itemHD in clothes)
+				foreach(ClothesStats item in clothes)
 				{
-					_itemsDictionary.Add(itemHD.type, itemHD);
+					_itemsDictionary.Add(item.type, item);
 				}
-				foreach(ItemStats itemHD in underwaterBuildings)
+				foreach(ItemStats item in underwaterBuildings)
 				{
-					_itemsDictionary.Add(itemHD.type, itemHD);
+					_itemsDictionary.Add(item.type, item);
 				}
 			}
 			return _itemsDictionary;

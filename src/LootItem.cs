@@ -125,24 +125,24 @@ public class LootItem : MonoBehaviour {
 		
 	}
 
-	public void GenLoot(float K, int min, int max, itemsGrade Grade, int countSlot) {
+	public void GenLoot(float percent, int min, int max, itemsGrade grade, int countSlot) {
 		for (int i=0; i<countSlot; i++) {
-			if (Random.Range (0, 100) <= K) {
-				CraftingIngredient ci = new CraftingIngredient ();
-				List <ItemType> itList = new List <ItemType> ();
+			if (Random.Range (0, 100) <= percent) {
+				CraftingIngredient ingredient = new CraftingIngredient ();
+				List <ItemType> types = new List <ItemType> ();
 				if(ItemsSetup.Instance != null)
 				{
 					foreach (ItemType key in ItemsSetup.Instance.itemsDictionary.Keys) {
-						ItemStats itt = ItemsSetup.Instance.itemsDictionary [key];
-						if (itt.Grade == Grade) { 
-							itList.Add (key);
+						ItemStats stats = ItemsSetup.Instance.itemsDictionary [key];
+						if (stats.Grade == grade) { 
+							types.Add (key);
 						}
 					}
-					type = itList [Random.Range (0, itList.Count)];
-					ci.type = type;
-					ci.count = Random.Range (min,max);
+					type = types [Random.Range (0, types.Count)];
+					ingredient.type = type;
+					ingredient.count = Random.Range (min,max);
 
-					whatToLoot.Add (ci);
+					whatToLoot.Add (ingredient);
 				}
 			}
 		}

@@ -92,7 +92,7 @@ public class ShopPack : InventoryPanel
     /// <summary>
     /// Removes the whole entry whatever its count, so a stack of 5 goes at once.
     /// </summary>
-    public void RemoveItem(ItemType type, bool a)
+    public void RemoveItem(ItemType type, bool whole)
     {
 
         if (itemsDictionary.ContainsKey(type))
